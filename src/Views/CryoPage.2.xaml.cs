@@ -1,0 +1,372 @@
+using PellaVik.Services;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PellaVik.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CryoPage : ContentPage
+    {
+        private StackLayout pnlContainer;
+        private Label lblBuyTrainingSession;
+        private Label lblSelectTrainer;
+        private Picker pickerSelectTrainer;
+        private Label lblSelectPackage;
+        private Picker pickerSelectPackage;
+        private Button btnBuyNowPersonalTraining;
+        private Label lblTrainingSession;
+        private StackLayout viewRemaining;
+        private Label lblNoRecordFound3;
+        private CollectionView cvPtRemaining;
+        private Label lblUpcoming;
+        private Label lblUpcomingLine;
+        private Label lblPrevious;
+        private Label lblPreviousLine;
+        private StackLayout viewPrevious;
+        private Label lblNoRecordFound1;
+        private CollectionView PtPreviousList;
+        private StackLayout viewUpcoming;
+        private Label lblNoRecordFound2;
+        private CollectionView PtUpcomingList;
+        private StackLayout LoadingForm;
+        private ActivityIndicator LoadingActivityIndicator;
+
+        public CryoPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Casts without checking, so a key missing from the application resources, or holding
+        /// another type, fails here while the page is being built.
+        /// </summary>
+        private static T FindResource<T>(string key)
+        {
+            return (T)Application.Current.Resources[key];
+        }
+
+        /// <summary>
+        /// Builds the page in code. The overlay is added to the relative layout after the content
+        /// panel so it draws on top, sized to the parent's full width and height.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            var scrollView = new ScrollView
+            {
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Margin = new Thickness(0, 0, 0, 10)
+            };
+
+            var relativeLayout = new RelativeLayout
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                BackgroundColor = FindResource<Color>("ThemeColor")
+            };
+
+            pnlContainer = new StackLayout
+            {
+                BackgroundColor = FindResource<Color>("WhiteColor"),
+                Padding = new Thickness(0, 0, 0, 0)
+            };
+
+            // Buy session section
+            var buyContainer = new StackLayout
+            {
+                HeightRequest = 240,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                IsVisible = false,
+                Style = FindResource<Style>("Container"),
+                Orientation = StackOrientation.Vertical
+            };
+
+            lblBuyTrainingSession = new Label
+            {
+                Text = "Buy Cryo Session",
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                HeightRequest = 20,
+                Style = FindResource<Style>("ContainerHeading")
+            };
+            buyContainer.Children.Add(lblBuyTrainingSession);
+
+            buyContainer.Children.Add(new BoxView
+            {
+                HeightRequest = 2,
+                HorizontalOptions = LayoutOptions.Fill,
+                Style = FindResource<Style>("Separator"),
+                Margin = new Thickness(0, 0, 0, 10)
+            });
+
+            lblSelectTrainer = new Label
+            {
+                Text = "Select Trainer",
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                HeightRequest = 18,
+                Style = FindResource<Style>("FormLabelHeading")
+            };
+            buyContainer.Children.Add(lblSelectTrainer);
+
+            pickerSelectTrainer = new Picker
+            {
+                HorizontalOptions = LayoutOptions.Fill,
+                VerticalOptions = LayoutOptions.Start,
+                Margin = new Thickness(0),
+                Title = "Select Trainer",
+                Style = FindResource<Style>("PickerStyle")
+            };
+            pickerSelectTrainer.SetBinding(Picker.ItemsSourceProperty, "TrainerList");
+            pickerSelectTrainer.ItemDisplayBinding = new Binding("FullName");
+            buyContainer.Children.Add(pickerSelectTrainer);
+
+            lblSelectPackage = new Label
+            {
+                Text = "Select Package",
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                HeightRequest = 18,
+                Style = FindResource<Style>("FormLabelHeading")
+            };
+            buyContainer.Children.Add(lblSelectPackage);
+
+            pickerSelectPackage = new Picker
+            {
+                HorizontalOptions = LayoutOptions.Fill,
+                VerticalOptions = LayoutOptions.Start,
+                Margin = new Thickness(0),
+                Title = "Select Package",
+                Style = FindResource<Style>("PickerStyle")
+            };
+            pickerSelectPackage.SetBinding(Picker.ItemsSourceProperty, "Items");
+            pickerSelectPackage.ItemDisplayBinding = new Binding("Description");
+            buyContainer.Children.Add(pickerSelectPackage);
+
+            btnBuyNowPersonalTraining = new Button
+            {
+                Text = "Buy Now",
+                Style = FindResource<Style>("RoundedButton"),
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Margin = new Thickness(0, 10, 0, 0)
+            };
+            btnBuyNowPersonalTraining.Clicked += BuyPersonalTraining_Clicked;
+            buyContainer.Children.Add(btnBuyNowPersonalTraining);
+
+            pnlContainer.Children.Add(buyContainer);
+
+            // Remaining sessions section
+            var sessionContainer = new StackLayout
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                Style = FindResource<Style>("Container"),
+                Orientation = StackOrientation.Vertical
+            };
+
+            lblTrainingSession = new Label
+            {
+                Text = "Cryo Session",
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                HeightRequest = 20,
+                Style = FindResource<Style>("ContainerHeading")
+            };
+            sessionContainer.Children.Add(lblTrainingSession);
+
+            sessionContainer.Children.Add(new BoxView
+            {
+                HeightRequest = 2,
+                HorizontalOptions = LayoutOptions.Fill,
+                Style = FindResource<Style>("Separator"),
+                Margin = new Thickness(0, 0, 0, 10)
+            });
+
+            viewRemaining = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                Spacing = 0,
+                Padding = new Thickness(0, 0, 0, 0)
+            };
+
+            lblNoRecordFound3 = new Label
+            {
+                Text = "No records found",
+                Style = FindResource<Style>("LabelNoRecordFoundStyleCollectionView")
+            };
+            viewRemaining.Children.Add(lblNoRecordFound3);
+
+            cvPtRemaining = new CollectionView
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                VerticalScrollBarVisibility = ScrollBarVisibility.Always,
+                HeightRequest = 200,
+                BackgroundColor = FindResource<Color>("ContainerBgColor"),
+                SelectionMode = SelectionMode.None,
+                ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Vertical)
+                {
+                    HorizontalItemSpacing = 0,
+                    VerticalItemSpacing = 10
+                },
+                ItemTemplate = new DataTemplate(CreateRemainingItemView)
+            };
+            viewRemaining.Children.Add(cvPtRemaining);
+
+            sessionContainer.Children.Add(viewRemaining);
+            pnlContainer.Children.Add(sessionContainer);
+
+            // Upcoming / previous tabs
+            var tabBar = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Spacing = 0
+            };
+
+            var upcomingTab = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            var upcomingTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+            upcomingTap.Tapped += OnUpcomingTapped;
+            upcomingTab.GestureRecognizers.Add(upcomingTap);
+
+            lblUpcoming = new Label
+            {
+                Text = "Upcoming",
+                Style = FindResource<Style>("TopTabLabelSelect")
+            };
+            upcomingTab.Children.Add(lblUpcoming);
+
+            lblUpcomingLine = new Label
+            {
+                HeightRequest = 2,
+                BackgroundColor = Color.Black
+            };
+            upcomingTab.Children.Add(lblUpcomingLine);
+            tabBar.Children.Add(upcomingTab);
+
+            var previousTab = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            var previousTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+            previousTap.Tapped += OnPreviousTapped;
+            previousTab.GestureRecognizers.Add(previousTap);
+
+            lblPrevious = new Label
+            {
+                Text = "Previous",
+                Style = FindResource<Style>("TopTabLabel")
+            };
+            previousTab.Children.Add(lblPrevious);
+
+            lblPreviousLine = new Label
+            {
+                HeightRequest = 1,
+                BackgroundColor = Color.Gray
+            };
+            previousTab.Children.Add(lblPreviousLine);
+            tabBar.Children.Add(previousTab);
+
+            pnlContainer.Children.Add(tabBar);
+
+            // Previous list
+            viewPrevious = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                Spacing = 0,
+                Padding = new Thickness(0, 0, 0, 0)
+            };
+
+            lblNoRecordFound1 = new Label
+            {
+                Text = "No records found",
+                Style = FindResource<Style>("LabelNoRecordFoundStyleCollectionView")
+            };
+            viewPrevious.Children.Add(lblNoRecordFound1);
+
+            PtPreviousList = new CollectionView
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                BackgroundColor = FindResource<Color>("ContainerBgColor"),
+                SelectionMode = SelectionMode.None,
+                ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Vertical)
+                {
+                    HorizontalItemSpacing = 0,
+                    VerticalItemSpacing = 10
+                },
+                ItemTemplate = new DataTemplate(CreatePreviousItemView)
+            };
+            viewPrevious.Children.Add(PtPreviousList);
+            pnlContainer.Children.Add(viewPrevious);
+
+            // Upcoming list
+            viewUpcoming = new StackLayout
+            {
+                Orientation = StackOrientation.Vertical,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                Spacing = 0,
+                Padding = new Thickness(0, 0, 0, 0)
+            };
+
+            lblNoRecordFound2 = new Label
+            {
+                Text = "No records found",
+                Style = FindResource<Style>("LabelNoRecordFoundStyleCollectionView")
+            };
+            viewUpcoming.Children.Add(lblNoRecordFound2);
+
+            PtUpcomingList = new CollectionView
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                BackgroundColor = FindResource<Color>("ContainerBgColor"),
+                SelectionMode = SelectionMode.None,
+                ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Vertical)
+                {
+                    HorizontalItemSpacing = 0,
+                    VerticalItemSpacing = 10
+                },
+                ItemTemplate = new DataTemplate(CreateUpcomingItemView)
+            };
+            viewUpcoming.Children.Add(PtUpcomingList);
+            pnlContainer.Children.Add(viewUpcoming);
+
+            relativeLayout.Children.Add(pnlContainer);
+
+            // Loading overlay
+            LoadingForm = new StackLayout
+            {
+                IsVisible = false,
+                Style = FindResource<Style>("LoaderStackLayout"),
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            RelativeLayout.SetWidthConstraint(LoadingForm, Constraint.RelativeToParent(parent => parent.Width));
+            RelativeLayout.SetHeightConstraint(LoadingForm, Constraint.RelativeToParent(parent => parent.Height));
+
+            LoadingActivityIndicator = new ActivityIndicator
+            {
+                Style = FindResource<Style>("LoaderActivityStyle"),
+                IsVisible = false,
+                IsRunning = false,
+                IsEnabled = false,
+                HorizontalOptions = LayoutOptions.CenterAndExpand
+            };
+            LoadingForm.Children.Add(LoadingActivityIndicator);
+
+            relativeLayout.Children.Add(LoadingForm);
+
+            scrollView.Content = relativeLayout;
+            Content = scrollView;
+        }
+    }
+}

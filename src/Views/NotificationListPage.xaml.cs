@@ -1,0 +1,52 @@
+using PellaVik.ResponseModels;
+using PellaVik.Services;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PellaVik.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NotificationListPage : ContentPage
+    {
+        List<NotificationModel> notifications = new List<NotificationModel>();
+
+        public NotificationListPage()
+        {
+            InitializeComponent();
+        }
+
+        protected async override void OnAppearing()
+        {
+            base.OnAppearing();
+            Title = "Notifications";
+            // Runs on every appearance, so returning to the page reloads the list from the
+            // service.
+            await GetNotifications();
+        }
+
+        public async Task<bool> GetNotifications()
+        {
+            try
+            {
+                ApiService _ApiService = new ApiService();
+                NotificationResponseModel _ApiResponse = await _ApiService.GetAllNotification();
+                if (_ApiResponse != null)
+                {
+                    notifications = _ApiResponse.Result;
+                    // Rebinding replaces the list shown; when Result is null the CollectionView
+                    // shows its EmptyView placeholder.
+                    cvNotificationList.ItemsSource = notifications;
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+            // Always returns true, even when the call threw or returned null.
+            return true;
+        }
+    }
+}

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using Xamarin.Forms;
+
+namespace PellaVik.Views
+{
+  public partial class PersonalTrainingPage : ContentPage
+  {
+    private sealed partial class du
+    {
+      internal object LoadDataTemplate()
+      {
+        StackLayout container = new StackLayout();
+        container.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
+        container.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
+        container.SetValue(Layout.PaddingProperty, (object) new Thickness(10.0, 0.0, 10.0, 0.0));
+
+        Grid grid = new Grid();
+        grid.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
+        grid.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
+        grid.SetValue(VisualElement.BackgroundColorProperty, (object) Color.White);
+        grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Star) });
+        grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Star) });
+        // Fixed row heights: 16 for the date row and 40 for the trainer row, so every entry has
+        // the same height.
+        grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(16.0) });
+        grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(40.0) });
+
+        Label dateLabel = new Label();
+        // No row or column is set, so the label sits in row 0, column 0, and spans both star
+        // columns.
+        dateLabel.SetValue(Grid.ColumnSpanProperty, (object) 2);
+        // hh is a 12-hour clock and tt adds the AM/PM marker. Day and month names follow the
+        // current culture.
+        dateLabel.SetBinding(Label.TextProperty, new Binding("BookingDateTime", stringFormat: "{0:ddd dd MMM yyyy hh:mm tt}"));
+        // A value set directly on the label takes precedence over the style's setters, so 12 stays
+        // even if the style sets a font size.
+        dateLabel.FontSize = 12.0;
+        dateLabel.Style = this.FindStyle("LabelPtListDateTimeStyle");
+        dateLabel.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
+        grid.Children.Add((View) dateLabel);
+
+        StackLayout trainerRow = new StackLayout();
+        trainerRow.SetValue(Grid.ColumnProperty, (object) 0);
+        trainerRow.SetValue(Grid.RowProperty, (object) 1);
+        trainerRow.SetValue(Grid.ColumnSpanProperty, (object) 2);
+        trainerRow.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
+        trainerRow.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.CenterAndExpand);
+        // Zero spacing keeps the trainer column flush within the row.
+        trainerRow.SetValue(StackLayout.SpacingProperty, (object) 0.0);
+        trainerRow.SetValue(StackLayout.OrientationProperty, (object) StackOrientation.Horizontal);
+
+        StackLayout trainerColumn = new StackLayout();
+        trainerColumn.SetValue(StackLayout.OrientationProperty, (object) StackOrientation.Vertical);
+        trainerColumn.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
+        trainerColumn.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.CenterAndExpand);
+
+        Label trainerLabel = new Label();
+        trainerLabel.SetBinding(Label.TextProperty, new Binding("Trainer"));
+        trainerLabel.Style = this.FindStyle("LabelPtListTrainerNameStyle");
+        trainerLabel.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.Start);
+
+        trainerColumn.Children.Add((View) trainerLabel);
+        trainerRow.Children.Add((View) trainerColumn);
+        grid.Children.Add((View) trainerRow);
+        container.Children.Add((View) grid);
+        return (object) container;
+      }
+
+      /// <summary>
+      /// Looks up a style by key: the parent values are searched in order and the first match wins,
+      /// then application resources. If no match is found, KeyNotFoundException is thrown. A
+      /// resource under the key that is not a Style fails the cast.
+      /// </summary>
+      private Style FindStyle(string key)
+      {
+        foreach (object parent in this.parentValues)
+        {
+          IResourcesProvider provider = parent as IResourcesProvider;
+          object value;
+          // Checking IsResourcesCreated first skips providers whose resource dictionary was never
+          // created, so the lookup does not create one.
+          if (provider != null && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out value))
+            return (Style) value;
+        }
+        IResourcesProvider application = Application.Current as IResourcesProvider;
+        object applicationValue;
+        if (application != null && application.IsResourcesCreated && application.Resources.TryGetValue(key, out applicationValue))
+          return (Style) applicationValue;
+        throw new KeyNotFoundException("StaticResource not found for key " + key);
+      }
+    }
+
+    private sealed partial class dv
+    {
+      internal object[] parentValues;
+      internal PersonalTrainingPage root;
+    }
+  }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Threading.Tasks;
+using PellaVik.ResponseModels;
+using PellaVik.Services;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PellaVik.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class RegisterPage : ContentPage
+    {
+        ValidateCustomerForRegistrationModel customerDetail = new ValidateCustomerForRegistrationModel();
+
+        public RegisterPage()
+        {
+            InitializeComponent();
+            Shell.SetTabBarIsVisible(this, false);
+            Shell.SetNavBarIsVisible(this, false);
+        }
+
+        public RegisterPage(ValidateCustomerForRegistrationModel obj)
+        {
+            InitializeComponent();
+            SetLabels();
+            customerDetail = obj;
+            lblCustomerName.Text = customerDetail.CustomerName;
+            Shell.SetTabBarIsVisible(this, false);
+            Shell.SetNavBarIsVisible(this, false);
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            Shell.SetTabBarIsVisible(this, false);
+            Shell.SetNavBarIsVisible(this, false);
+        }
+
+        async void btnSubmit_Clicked(object sender, EventArgs e)
+        {
+            await RegisterCustomer();
+        }
+        async void btnBack_Clicked(object sender, EventArgs e)
+        {
+            await Shell.Current.Navigation.PopAsync();
+        }
+
+        public async Task<bool> RegisterCustomer()
+        {
+            try
+            {
+                var username = txtUsername.Text.Trim();
+                var password = txtPassword.Text.Trim();
+
+                ShowLoading(true);
+                var apiService = new ApiService();
+                var response = await apiService.RegisterMember(customerDetail.CustomerId ?? -1, username, password);
+                ShowLoading(false);
+
+                if (response != null)
+                {
+                    if (response.Success == true)
+                    {
+                        Preferences.Set("Username", username);
+                        Preferences.Set("Password", password);
+                        await Application.Current.MainPage.DisplayAlert("", response.Message, "Ok");
+                        checkLogin();
+                    }
+                    else
+                    {
+                        await Application.Current.MainPage.DisplayAlert("", response.Message, "Ok");
+                    }
+                }
+                else
+                {
+                    await Application.Current.MainPage.DisplayAlert("", "Error Occured", "Ok");
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ShowLoading(false);
+                await Application.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
+            }
+            return true;
+        }
+
+        public void ShowLoading(bool value)
+        {
+            LoadingForm.IsVisible = value;
+            LoadingActivityIndicator.IsEnabled = value;
+            LoadingActivityIndicator.IsRunning = value;
+            LoadingActivityIndicator.IsVisible = value;
+        }
+
+        public void SetLabels()
+        {
+            Shell.SetTabBarIsVisible(this, false);
+            Shell.SetNavBarIsVisible(this, false);
+        }
+
+        public async void checkLogin()
+        {
+            ShowLoading(true);
+            ApiService apiService = new ApiService();
+            var x = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), Preferences.Get("Password", ""));
+            ShowLoading(false);
+            if (x == true)
+            {
+                Application.Current.MainPage = new AppShell();
+            }
+            else
+            {
+                await Shell.Current.Navigation.PopToRootAsync();
+            }
+        }
+    }
+}
