@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PellaVik.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace PellaVik
 {
@@ -12,9 +13,6 @@ namespace PellaVik
         public AppShell()
         {
             InitializeComponent();
-
-            Routing.RegisterRoute(nameof(ItemDetailPage), typeof(ItemDetailPage));
-            Routing.RegisterRoute(nameof(NewItemPage), typeof(NewItemPage));
 
             // Name and e-mail are read once here, so a later login in the same shell instance
             // keeps the old header text; an empty default shows blank labels.

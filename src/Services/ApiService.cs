@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using PellaVik;
+using PellaVik.RequestModels;
 using PellaVik.ResponseModels;
 using PellaVik.Service;
 using System;

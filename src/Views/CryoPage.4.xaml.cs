@@ -1,7 +1,3 @@
-using PellaVik.Helpers;
-using PellaVik.Models.ViewModel.BookingViewModel;
-using PellaVik.ViewModels;
-using PellaVik.Views.Static;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

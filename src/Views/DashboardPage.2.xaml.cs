@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using PellaVik.HttpHandler;
 using PellaVik.Models;
 using PellaVik.RequestModels;
 using PellaVik.ResponseModels;
 using PellaVik.Services;
-using PellaVik.Themes;
-using PellaVik.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using FFImageLoading.Transformations;
-using PellaVik.ViewModels;
 using System;
 using System.Runtime.InteropServices.ComTypes;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using FFImageLoading;
 using FFImageLoading.Forms;
 using Newtonsoft.Json;
 using PellaVik.Models;

@@ -1,4 +1,3 @@
-using Rg.Plugins.Popup.Services;
 using PellaVik.Services;
 using System;
 using Xamarin.Essentials;

@@ -1,4 +1,3 @@
-using PellaVik.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

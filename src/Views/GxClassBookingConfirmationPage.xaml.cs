@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PellaVik.ViewModels;
 using Xamarin.Essentials;
 using PellaVik.ResponseModels;
 using PellaVik.Service;

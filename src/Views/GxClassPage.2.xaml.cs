@@ -1,8 +1,4 @@
 using Newtonsoft.Json.Linq;
-using PellaVik.Helper;
-using PellaVik.Helpers;
-using PellaVik.Model;
-using PellaVik.ViewModels;
 using System.Collections.Generic;
 using System.Net.Http;
 using Xamarin.Forms;

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Threading.Tasks;
-using PellaVik.ViewModels;
 using PellaVik.ResponseModels;
 using PellaVik.Services;
 using System.Net;

@@ -1,7 +1,5 @@
 using Newtonsoft.Json.Linq;
-using PellaVik.Helper;
 using PellaVik.Models;
-using PellaVik.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using PellaVik.ResponseModels;
 using PellaVik.Services;
-using PellaVik.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

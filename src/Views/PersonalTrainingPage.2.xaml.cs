@@ -1,5 +1,4 @@
 using System.Net.Http;
-using FFImageLoading;
 using Newtonsoft.Json;
 using PellaVik.Models;
 using Xamarin.Forms;
