@@ -38,11 +38,6 @@ namespace PellaVik.Views
         private StackLayout LoadingForm;
         private ActivityIndicator LoadingActivityIndicator;
 
-        public DashboardPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Casts the application resource to the requested type, so a missing key or a resource of
         /// another type throws while the page is being built.
@@ -83,7 +78,7 @@ namespace PellaVik.Views
             {
                 BackgroundColor = GetResource<Color>("SliderBgColor"),
                 HeightRequest = 120,
-                ItemTemplate = new DataTemplate(LoadSlideTemplate)
+                ItemTemplate = CreateSliderItemTemplate()
             };
             MainForm.Children.Add(SliderCarouselView);
 
@@ -333,6 +328,7 @@ namespace PellaVik.Views
             tilesGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
             tilesGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(140) });
             tilesGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(140) });
+            tilesGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(140) });
 
             var gxClassContainer = new StackLayout
             {
@@ -406,8 +402,43 @@ namespace PellaVik.Views
             });
             tilesGrid.Children.Add(partnerContainer, 0, 1);
 
+            var personalTrainingContainer = new StackLayout
+            {
+                HeightRequest = 140,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                Style = GetResource<Style>("Container"),
+                Orientation = StackOrientation.Vertical
+            };
+            var personalTrainingTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+            personalTrainingTap.Tapped += OnPersonalTrainingButtonTapped;
+            personalTrainingContainer.GestureRecognizers.Add(personalTrainingTap);
+            personalTrainingContainer.Children.Add(new Label
+            {
+                Text = "Personal Training",
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.StartAndExpand,
+                HeightRequest = 20,
+                Style = GetResource<Style>("ContainerHeading")
+            });
+            personalTrainingContainer.Children.Add(new BoxView
+            {
+                HeightRequest = 2,
+                HorizontalOptions = LayoutOptions.Fill,
+                Style = GetResource<Style>("Separator")
+            });
+            personalTrainingContainer.Children.Add(new Image
+            {
+                HorizontalOptions = LayoutOptions.CenterAndExpand,
+                VerticalOptions = LayoutOptions.CenterAndExpand,
+                HeightRequest = 60,
+                Source = "group_training.png",
+                Aspect = Aspect.AspectFit
+            });
+            tilesGrid.Children.Add(personalTrainingContainer, 0, 2);
+
             MainForm.Children.Add(tilesGrid);
-            rootLayout.Children.Add(MainForm);
+            ((ICollection<View>)rootLayout.Children).Add(MainForm);
 
             LoadingForm = new StackLayout
             {
@@ -431,159 +462,6 @@ namespace PellaVik.Views
 
             scrollView.Content = rootLayout;
             Content = scrollView;
-        }
-
-        /// <summary>
-        /// Runs on every appearance, so the labels, images and slides are rebuilt each time the
-        /// page is shown. Member data comes only from the stored preference; with no stored value
-        /// the deserialized object is null and the first property read throws.
-        /// </summary>
-        protected override async void OnAppearing()
-        {
-            await Utilities.GetPermissions();
-            var json = Preferences.Get("fitv_member_detail", "");
-            var memberDetail = JsonConvert.DeserializeObject<MemberHostDetail>(json);
-            lblMemberFullNameValue.Text = memberDetail.FullName;
-            lblMembershipNoValue.Text = memberDetail.MembershipNo;
-            lblPlanNameValue.Text = memberDetail.PackageName;
-            lblExpiryDateValue.Text = memberDetail.ExpiryDate;
-
-            lblHostEmailValue.Text = memberDetail.HostEmailAddress;
-            lblHostMobileNoValue.Text = memberDetail.HostMobileNo;
-            lblHostNameValue.Text = memberDetail.HostName;
-            // The location image is always the first slide, ahead of announcements and
-            // backgrounds, and it carries no link.
-            var slides = new List<Slide>
-            {
-                new Slide { Image = $"data:image/jpeg;base64,{memberDetail.LocationBase64}" },
-            };
-            var mainInfo = memberDetail.SystemMainInformation;
-            foreach (var item in memberDetail.MemberAnnouncementCollection)
-            {
-                slides.Add(new Slide { Image = $"data:image/jpeg;base64,{item.FitVAnnouncementImage}", Url = item.FitVAnnouncementLink });
-            }
-
-            // An empty or whitespace-only profile falls back to the bundled placeholder instead of
-            // decoding an empty stream.
-            if (string.IsNullOrWhiteSpace(memberDetail.MemberProfile))
-            {
-                imgMemberProfile.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("profile.png");
-            }
-            else
-            {
-                // The factory runs each time the source opens a stream, so the base64 text is
-                // decoded again on every load.
-                imgMemberProfile.Source = ImageSource.FromStream(() => Utilities.GetStreamFromBase64(memberDetail.MemberProfile));
-            }
-
-            if (string.IsNullOrWhiteSpace(memberDetail.HostProfile))
-            {
-                imgHostProfile.Source = (ImageSource)new FFImageLoading.Forms.ImageSourceConverter().ConvertFromInvariantString("profile.png");
-            }
-            else
-            {
-                imgHostProfile.Source = ImageSource.FromStream(() => Utilities.GetStreamFromBase64(memberDetail.HostProfile));
-            }
-
-            // The slider expiry minutes from the stored system information are passed through to
-            // the fetch. A null result adds no background slides, so the announcements and
-            // location slide still show.
-            var result = await Utilities.FetchSystemHeaderBckImages(mainInfo.ExpirySliderMinutes);
-            if (result != null)
-            {
-                foreach (var item in result)
-                {
-                    // Background items are relative paths joined to the base URL with one slash,
-                    // e.g. "img/a.jpg" becomes "{FitVBaseUrl}/img/a.jpg".
-                    slides.Add(new Slide {Image = $"{mainInfo.FitVBaseUrl}/{item}"});
-                }
-            }
-
-            // Setting the source last means the carousel gets the complete list in one assignment,
-            // including slides added after the await.
-            SliderCarouselView.ItemsSource = slides;
-        }
-
-        public class Slide
-        {
-            public string Image { get; set; }
-            public string Url { get; set; }
-        }
-
-        /// <summary>
-        /// Only sends a message; whatever shows the QR code has to subscribe to "OnQRCodeTapped".
-        /// </summary>
-        private void ToolbarItem_Clicked(object sender, EventArgs e)
-        {
-            Device.BeginInvokeOnMainThread(() => {
-                MessagingCenter.Send<object>(this, "OnQRCodeTapped");
-            });
-        }
-
-        private void btnEditProfile_Clicked(object sender, EventArgs e)
-        {
-            Device.BeginInvokeOnMainThread(async () => {
-                await Navigation.PushModalAsync(new EditUserProfilePage());
-            });
-        }
-
-        /// <summary>
-        /// The tapped container pulses to half size and back over 200 ms before the loader is
-        /// shown. The loader is hidden again in the queued main-thread call, just before the
-        /// message is sent, so subscribers to the message do the navigation.
-        /// </summary>
-        private async void OnGxClassButtonTapped(object sender, EventArgs e)
-        {
-            var imgData = sender as VisualElement;
-            await imgData.ScaleTo(0.5, 100);
-            await imgData.ScaleTo(1, 100);
-            LoadingForm.IsVisible = true;
-            LoadingActivityIndicator.IsRunning = true;
-            LoadingActivityIndicator.IsVisible = true;
-            LoadingActivityIndicator.IsEnabled = true;
-            Device.BeginInvokeOnMainThread(async () => {
-                LoadingForm.IsVisible = false;
-                LoadingActivityIndicator.IsRunning = false;
-                LoadingActivityIndicator.IsVisible = false;
-                LoadingActivityIndicator.IsEnabled = false;
-                MessagingCenter.Send<object>(this, "OnGxClassButtonTapped");
-            });
-        }
-
-        private async void OnBookVisitButtonTapped(object sender, EventArgs e)
-        {
-            var imgData = sender as VisualElement;
-            await imgData.ScaleTo(0.5, 100);
-            await imgData.ScaleTo(1, 100);
-            LoadingForm.IsVisible = true;
-            LoadingActivityIndicator.IsRunning = true;
-            LoadingActivityIndicator.IsVisible = true;
-            LoadingActivityIndicator.IsEnabled = true;
-            Device.BeginInvokeOnMainThread(async () => {
-                LoadingForm.IsVisible = false;
-                LoadingActivityIndicator.IsRunning = false;
-                LoadingActivityIndicator.IsVisible = false;
-                LoadingActivityIndicator.IsEnabled = false;
-                MessagingCenter.Send<object>(this, "OnBookVisitButtonTapped");
-            });
-        }
-
-        private async void OnPartnerButtonTapped(object sender, EventArgs e)
-        {
-            var imgData = sender as VisualElement;
-            await imgData.ScaleTo(0.5, 100);
-            await imgData.ScaleTo(1, 100);
-            LoadingForm.IsVisible = true;
-            LoadingActivityIndicator.IsRunning = true;
-            LoadingActivityIndicator.IsVisible = true;
-            LoadingActivityIndicator.IsEnabled = true;
-            Device.BeginInvokeOnMainThread(async () => {
-                LoadingForm.IsVisible = false;
-                LoadingActivityIndicator.IsRunning = false;
-                LoadingActivityIndicator.IsVisible = false;
-                LoadingActivityIndicator.IsEnabled = false;
-                MessagingCenter.Send<object>(this, "OnPartnerButtonTapped");
-            });
         }
     }
 }

@@ -10,11 +10,9 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardPage : ContentPage
     {
         DisplayInfo mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
-        public static List<string> sliders;
 
         public DashboardPage()
         {
@@ -213,6 +211,8 @@ namespace PellaVik.Views
                         Preferences.Set("HostImage", "");
                     }
 
+
+                    MappedTranslation(responseData.DashboardModel.Translations);
 
                     // Carousel
                     sliders = responseData.DashboardModel.SliderImages.Select(x => x.SliderImagePath).ToList();
