@@ -74,6 +74,9 @@ static class SessionEndpoints
     static bool Holds(ClubState state, int trainerId, DateTime start) =>
         state.Sessions.Any(s => s.TrainerId == trainerId && s.BookingDateTime == start);
 
+    static bool MemberBusy(Call c, DateTime start) =>
+        c.State.Sessions.Any(s => s.CustomerId == c.Me.CustomerId && s.BookingDateTime == start);
+
     static IResult GetSlots(Call c)
     {
         var session = c.Body.Long("conductedBy") is long id ? c.State.Sessions.FirstOrDefault(s => s.ConductionId == id) : null;
@@ -85,7 +88,9 @@ static class SessionEndpoints
         if (!trainer.Locations.Contains(location.LocationId))
             return Reply.Ok(new { SlotList = Array.Empty<object>() }, $"{trainer.Name} does not work at {location.LocationName}.");
 
-        var free = WorkingHours(trainer, day).Where(t => t > c.Now && !Holds(c.State, trainer.EmployeeProfileId, t)).Select(t => new
+        // Free: in the future, the trainer not taken, and the member not already booked at that hour.
+        var free = WorkingHours(trainer, day)
+            .Where(t => t > c.Now && !Holds(c.State, trainer.EmployeeProfileId, t) && !MemberBusy(c, t)).Select(t => new
         {
             EmployeeSlotId = ClubState.EmployeeSlotId(trainer.EmployeeProfileId, t),
             Capacity = 1,
@@ -110,7 +115,7 @@ static class SessionEndpoints
         if (trainerId != session.TrainerId) return Reply.Fail($"This slot is {trainer.Name}'s; your session is with {c.State.EmployeeById(session.TrainerId)?.Name}.");
         if (start <= c.Now) return Reply.Fail("This slot has already started. Please choose a later time.");
         if (Holds(c.State, trainerId, start)) return Reply.Fail($"Sorry, {Reply.When(start)} with {trainer.Name} has just been taken. Please choose another time.");
-        if (c.State.Sessions.Any(s => s.CustomerId == c.Me.CustomerId && s.BookingDateTime == start))
+        if (MemberBusy(c, start))
             return Reply.Fail($"You already have a session booked at {Reply.When(start)}.");
 
         session.BookingDateTime = start;
