@@ -7,12 +7,13 @@ namespace PellaVik.Views
   {
     private sealed partial class du
     {
+      internal object[] parentValues;
       internal object LoadDataTemplate()
       {
         StackLayout container = new StackLayout();
         container.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
         container.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
-        container.SetValue(Layout.PaddingProperty, (object) new Thickness(10.0, 0.0, 10.0, 0.0));
+        container.SetValue(Xamarin.Forms.Layout.PaddingProperty, (object) new Thickness(10.0, 0.0, 10.0, 0.0));
 
         Grid grid = new Grid();
         grid.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
@@ -75,16 +76,13 @@ namespace PellaVik.Views
       {
         foreach (object parent in this.parentValues)
         {
-          IResourcesProvider provider = parent as IResourcesProvider;
+          VisualElement element = parent as VisualElement;
           object value;
-          // Checking IsResourcesCreated first skips providers whose resource dictionary was never
-          // created, so the lookup does not create one.
-          if (provider != null && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out value))
+          if (element != null && element.Resources != null && element.Resources.TryGetValue(key, out value))
             return (Style) value;
         }
-        IResourcesProvider application = Application.Current as IResourcesProvider;
         object applicationValue;
-        if (application != null && application.IsResourcesCreated && application.Resources.TryGetValue(key, out applicationValue))
+        if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out applicationValue))
           return (Style) applicationValue;
         throw new KeyNotFoundException("StaticResource not found for key " + key);
       }

@@ -18,6 +18,9 @@ namespace PellaVik.Views
         public PersonalTrainingPage()
         {
             InitializeComponent();
+            cvPtRemaining.ItemTemplate = CreateBookTrainingTemplate();
+            PtUpcomingList.ItemTemplate = new DataTemplate(new dv { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            PtPreviousList.ItemTemplate = new DataTemplate(new du { parentValues = new object[] { this } }.LoadDataTemplate);
             SetLabels();
             // The tab bar is hidden here and again in OnAppearing, so it stays hidden each time
             // the page is shown.
