@@ -19,7 +19,7 @@ public static class ClubServer
     {
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions
         {
-            Args = [],
+            Args = ["--hostBuilder:reloadConfigOnChange=false"], // no file watchers: many instances may run in one test process
             ContentRootPath = AppContext.BaseDirectory,
         });
         builder.WebHost.UseUrls(url);
