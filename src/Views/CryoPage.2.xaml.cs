@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CryoPage : ContentPage
     {
         private StackLayout pnlContainer;
@@ -30,11 +29,6 @@ namespace PellaVik.Views
         private CollectionView PtUpcomingList;
         private StackLayout LoadingForm;
         private ActivityIndicator LoadingActivityIndicator;
-
-        public CryoPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Casts without checking, so a key missing from the application resources, or holding
@@ -211,7 +205,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(CreateRemainingItemView)
+                ItemTemplate = CreateBookSlotTemplate()
             };
             viewRemaining.Children.Add(cvPtRemaining);
 
@@ -303,7 +297,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(CreatePreviousItemView)
+                ItemTemplate = CreateBookingItemTemplate()
             };
             viewPrevious.Children.Add(PtPreviousList);
             pnlContainer.Children.Add(viewPrevious);
@@ -335,12 +329,12 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(CreateUpcomingItemView)
+                ItemTemplate = new DataTemplate(CreateBookingItemView)
             };
             viewUpcoming.Children.Add(PtUpcomingList);
             pnlContainer.Children.Add(viewUpcoming);
 
-            relativeLayout.Children.Add(pnlContainer);
+            ((Layout<View>)relativeLayout).Children.Add(pnlContainer);
 
             // Loading overlay
             LoadingForm = new StackLayout
@@ -363,7 +357,7 @@ namespace PellaVik.Views
             };
             LoadingForm.Children.Add(LoadingActivityIndicator);
 
-            relativeLayout.Children.Add(LoadingForm);
+            ((Layout<View>)relativeLayout).Children.Add(LoadingForm);
 
             scrollView.Content = relativeLayout;
             Content = scrollView;

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CryoPage : ContentPage
     {
         /// <summary>
@@ -82,21 +81,6 @@ namespace PellaVik.Views
 
                 return container;
             });
-        }
-
-        private Style FindStyle(string key)
-        {
-            // The page's own resources win over application-wide ones, so a page can override a
-            // shared style.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value as Style;
-
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out var appValue))
-                return appValue as Style;
-
-            // A missing key yields null, which leaves the label with the default style instead of
-            // throwing.
-            return null;
         }
     }
 }

@@ -3,14 +3,8 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CryoPage : ContentPage
     {
-        public CryoPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the view for one booking row. It expects a BindingContext that exposes
         /// BookingDateTime, Trainer and ConductionId. The grid has fixed row heights of 16, 40 and
@@ -94,19 +88,6 @@ namespace PellaVik.Views
 
             bookingLayout.Children.Add(bookingGrid);
             return bookingLayout;
-        }
-
-        private Style FindStyle(string key)
-        {
-            // Page resources are checked before application resources, so a page-level style with
-            // the same key wins. Returns null when neither has the key, or when the value under
-            // that key is not a Style. Setting Style to null leaves the default look.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value as Style;
-            if (Application.Current != null && Application.Current.Resources != null
-                && Application.Current.Resources.TryGetValue(key, out value))
-                return value as Style;
-            return null;
         }
     }
 }
