@@ -6,11 +6,8 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MassagePage : ContentPage
     {
-        MassageDTO PreviousDTO = null;
-
         private StackLayout pnlContainer;
         private Label lblBuyTrainingSession;
         private Label lblSelectTrainer;
@@ -34,23 +31,6 @@ namespace PellaVik.Views
         private CollectionView PtUpcomingList;
         private StackLayout LoadingForm;
         private ActivityIndicator LoadingActivityIndicator;
-
-        public MassagePage()
-        {
-            InitializeComponent();
-            // The view model gets a reference to this page through CurrentPage, so it can reach
-            // back into the page after its calls.
-            this.BindingContext = new MassageViewModel() { CurrentPage = this };
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            FillMassageList();
-            // Each time the page appears, the list is fetched again and the Upcoming tab is
-            // selected, whichever tab was open before.
-            OnUpcomingTapped(this, new EventArgs());
-        }
 
         #region -----------------Layout-----------------
         /// <summary>
@@ -220,7 +200,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadRemainingItemTemplate)
+                ItemTemplate = loadDataTemplate()
             };
             viewRemaining.Children.Add(cvPtRemaining);
 
@@ -312,7 +292,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadPreviousItemTemplate)
+                ItemTemplate = CreateMassageTemplate()
             };
             viewPrevious.Children.Add(PtPreviousList);
 
@@ -345,13 +325,13 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadUpcomingItemTemplate)
+                ItemTemplate = new DataTemplate(LoadDataTemplate)
             };
             viewUpcoming.Children.Add(PtUpcomingList);
 
             pnlContainer.Children.Add(viewUpcoming);
 
-            relativeLayout.Children.Add(pnlContainer);
+            ((Layout<View>)relativeLayout).Children.Add(pnlContainer);
 
             // Loading overlay
             LoadingForm = new StackLayout
@@ -380,144 +360,5 @@ namespace PellaVik.Views
             Content = scrollView;
         }
         #endregion -----------------Layout-----------------
-
-        #region -----------------Methods-----------------
-        private void FillMassageList()
-        {
-            try
-            {
-                if (App.NetworkStatus == true)
-                {
-                    JObject pdata = new JObject(new JProperty("P_MemberCode", App.LoginMemberCode));
-                    LoadingForm.IsVisible = true;
-                    LoadingActivityIndicator.IsRunning = true;
-                    LoadingActivityIndicator.IsVisible = true;
-
-                    // The overlay stays visible after this call, because this method never hides
-                    // it on the online path.
-                    MassageViewModel._GetMassageList(pdata);
-                }
-                else
-                {
-                    // The alert is not awaited, so the overlay is hidden while the alert is still
-                    // showing.
-                    Application.Current.MainPage.DisplayAlert("Alert", "Please connect to internet!", "OK");
-                    LoadingForm.IsVisible = false;
-                    LoadingActivityIndicator.IsRunning = false;
-                    LoadingActivityIndicator.IsVisible = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                // Any exception thrown while starting the fetch is shown to the member as a long
-                // toast with the exception message.
-                App.ScopeContainer.Resolve<IMessage>().LongAlert(ex.Message.ToString());
-            }
-        }
-        #endregion -----------------Methods-----------------
-
-        #region -----------------Events-----------------
-        private void BuyPersonalTraining_Clicked(object sender, EventArgs e)
-        {
-            try
-            {
-                if (App.NetworkStatus == true)
-                {
-                    // The overlay is shown before the picker checks, so every branch that does not
-                    // call the view model must hide it again.
-                    LoadingForm.IsVisible = true;
-                    LoadingActivityIndicator.IsRunning = true;
-                    LoadingActivityIndicator.IsVisible = true;
-
-                    // A SelectedIndex of -1 means the member has not picked anything yet.
-                    if (pickerSelectTrainer.SelectedIndex == -1)
-                    {
-                        Application.Current.MainPage.DisplayAlert("Alert", "Please select trainer !", "OK");
-                        LoadingForm.IsVisible = false;
-                        LoadingActivityIndicator.IsRunning = false;
-                        LoadingActivityIndicator.IsVisible = false;
-                    }
-                    else if (pickerSelectPackage.SelectedIndex == -1)
-                    {
-                        Application.Current.MainPage.DisplayAlert("Alert", "Please select package !", "OK");
-                        LoadingForm.IsVisible = false;
-                        LoadingActivityIndicator.IsRunning = false;
-                        LoadingActivityIndicator.IsVisible = false;
-                    }
-                    else
-                    {
-                        // The package and trainer are cast from the selected items, so the pickers
-                        // must be bound to MassagePackage and MassageTrainer items. The member
-                        // code is sent as both the buyer and the entry user, and the payment mode
-                        // is always "Cash".
-                        JObject pdata = new JObject(
-                                        new JProperty("P_MemberCode", App.LoginMemberCode),
-                                        new JProperty("P_Amount", (pickerSelectPackage.SelectedItem as MassagePackage).Cost),
-                                        new JProperty("P_SiteCode", App.LoginSiteCode),
-                                        new JProperty("P_EntryUser", App.LoginMemberCode),
-                                        new JProperty("P_PackageCode", (pickerSelectPackage.SelectedItem as MassagePackage).PackageCode),
-                                        new JProperty("P_PersonalTrainerCode", (pickerSelectTrainer.SelectedItem as MassageTrainer).PersonalTrainerCode),
-                                        new JProperty("P_PaymentMode", "Cash")
-                                        );
-
-                        // This method never hides the overlay once the purchase call has been
-                        // made.
-                        MassageViewModel._BuyMassageTraining(pdata);
-                    }
-                }
-                else
-                {
-                    Application.Current.MainPage.DisplayAlert("Alert", "Please connect to internet!", "OK");
-                    LoadingForm.IsVisible = false;
-                    LoadingActivityIndicator.IsRunning = false;
-                    LoadingActivityIndicator.IsVisible = false;
-                }
-            }
-            catch (Exception ex)
-            {
-                App.ScopeContainer.Resolve<IMessage>().LongAlert(ex.Message.ToString());
-            }
-        }
-
-        /// <summary>
-        /// This handler is public because OnAppearing also calls it with the page as sender. It
-        /// sets both tabs so that exactly one list is visible.
-        /// </summary>
-        public void OnUpcomingTapped(object sender, EventArgs e)
-        {
-            try
-            {
-                lblUpcoming.Style = (Style)Application.Current.Resources["TopTabLabelSelect"];
-                lblUpcomingLine.BackgroundColor = Color.Black;
-
-                lblPrevious.Style = (Style)Application.Current.Resources["TopTabLabel"];
-                lblPreviousLine.BackgroundColor = Color.Gray;
-
-                viewUpcoming.IsVisible = true;
-                viewPrevious.IsVisible = false;
-            }
-            catch (Exception ex) { }
-        }
-
-        /// <summary>
-        /// This mirrors OnUpcomingTapped; any style or visibility change made in one must be made
-        /// in the other.
-        /// </summary>
-        public void OnPreviousTapped(object sender, EventArgs e)
-        {
-            try
-            {
-                lblPrevious.Style = (Style)Application.Current.Resources["TopTabLabelSelect"];
-                lblPreviousLine.BackgroundColor = Color.Black;
-
-                lblUpcoming.Style = (Style)Application.Current.Resources["TopTabLabel"];
-                lblUpcomingLine.BackgroundColor = Color.Gray;
-
-                viewUpcoming.IsVisible = false;
-                viewPrevious.IsVisible = true;
-            }
-            catch (Exception ex) { }
-        }
-        #endregion -----------------Events-----------------
     }
 }

@@ -4,42 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MassagePage : ContentPage
     {
-        public MassagePage()
-        {
-            InitializeComponent ();
-            this.Title = "Massage Ordered";
-            BackgroundImageSource = "slide3.png";
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-
-        }
-
-        protected override void OnDisappearing()
-        {
-            base.OnDisappearing();
-
-        }
-
-        /// <summary>
-        /// Ignores taps whose item is not a Massages, so header or placeholder rows never navigate.
-        /// </summary>
-        private async void ListView_ItemTapped(object sender, ItemTappedEventArgs e)
-        {
-            var item = e.Item as Massages;
-            if (item == null)
-            {
-                return;
-            }
-            await Navigation.PushAsync(new MassageDetailPage(item as Massages));
-            ((ListView)sender).SelectedItem = null;
-        }
-
         private DataTemplate CreateMassageTemplate()
         {
             // Each list row gets its own fresh view tree from this factory.

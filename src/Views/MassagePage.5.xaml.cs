@@ -4,17 +4,8 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
-
 	public partial class MassagePage : ContentPage
 	{
-
-		private MassageViewModel viewModel;
-
-        public MassagePage ()
-		{
-			InitializeComponent ();
-		}
 
         View LoadDataTemplate()
         {
@@ -101,56 +92,6 @@ namespace PellaVik.Views
             container.Children.Add(grid);
 
             return container;
-        }
-
-        Style FindStyle(string key)
-        {
-            // Page resources take precedence, and application resources are the fallback. A key
-            // found in neither throws, and a non-Style value fails the cast.
-            if (Resources != null && Resources.TryGetValue(key, out object value))
-                return (Style)value;
-            return (Style)Application.Current.Resources[key];
-        }
-
-        void btnBookingCancel_Clicked(object sender, System.EventArgs e)
-        {
-            // CommandParameter is bound to ConductionId and cast to string, so the id must arrive
-            // as a numeric string; a non-string value fails the cast and a non-numeric one makes
-            // Int32.Parse throw.
-            int nCanId = Int32.Parse((string)((Xamarin.Forms.Button)sender).CommandParameter);
-            // The binding context is read at click time and is not checked for null, so the page
-            // must be bound to a MassageViewModel before any cancel button can be pressed.
-            var viewModel = (this.BindingContext as MassageViewModel);
-
-            ClassBookingEntry nMatchListEntry = viewModel.CheckListItem(nCanId);
-            
-            string strMsg = ClassParamsLib.svceSCRApiCall.GetMsg("MsgBoxCancelPtAppmt");
-            string strYes = ClassParamsLib.svceSCRApiCall.GetMsg("MsgBoxResultYes");
-            string strNo = ClassParamsLib.svceSCRApiCall.GetMsg("MsgBoxTitleConfirm");
-
-            // If no list entry matches the id, nothing is shown and the booking is kept.
-            if (nMatchListEntry != null)
-            {
-                // Placeholders are replaced by plain string substitution, so the message text must
-                // contain the literal tokens {0} for the date and {1} for the time.
-                strMsg = strMsg.Replace("{0}", DateTime.Parse(nMatchListEntry.BookingDateTime).ToString("dddd, dd MMMM yyyy"));
-                strMsg = strMsg.Replace("{1}", DateTime.Parse(nMatchListEntry.BookingDateTime).ToString("hh:mm tt"));
-
-                Device.BeginInvokeOnMainThread(async () =>
-                {
-                    // The confirm-title message is used both as the alert title and as the cancel
-                    // button text.
-                    var strResult = await DisplayAlert(strNo, strMsg, strYes, strNo);
-
-                    if (strResult)
-                    {
-                        viewModel.Delete(nCanId);
-                        // Content is swapped for a freshly built template so the view is redrawn
-                        // after the delete.
-                        this.Content = this.LoadDataTemplate();
-                    }
-                });
-            }
         }
     }
 }
