@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GroupTrainingPage : ContentPage
     {
         private StackLayout pnlContainer;
@@ -31,11 +30,6 @@ namespace PellaVik.Views
         private CollectionView PtUpcomingList;
         private StackLayout LoadingForm;
         private ActivityIndicator LoadingActivityIndicator;
-
-        public GroupTrainingPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Application-level lookup; the indexer throws for a missing key, and callers cast the
@@ -212,7 +206,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadRemainingItemTemplate)
+                ItemTemplate = CreateTrainerSlotTemplate()
             };
             viewRemaining.Children.Add(cvPtRemaining);
 
@@ -304,7 +298,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadPreviousItemTemplate)
+                ItemTemplate = CreateBookingItemTemplate()
             };
             viewPrevious.Children.Add(PtPreviousList);
 
@@ -337,13 +331,13 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadUpcomingItemTemplate)
+                ItemTemplate = new DataTemplate(new BookingItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate)
             };
             viewUpcoming.Children.Add(PtUpcomingList);
 
             pnlContainer.Children.Add(viewUpcoming);
 
-            relativeLayout.Children.Add(pnlContainer);
+            ((Layout<View>)relativeLayout).Children.Add(pnlContainer);
 
             // Loading overlay
             LoadingForm = new StackLayout
@@ -366,7 +360,7 @@ namespace PellaVik.Views
             };
             LoadingForm.Children.Add(LoadingActivityIndicator);
 
-            relativeLayout.Children.Add(LoadingForm);
+            ((Layout<View>)relativeLayout).Children.Add(LoadingForm);
 
             scrollView.Content = relativeLayout;
             Content = scrollView;

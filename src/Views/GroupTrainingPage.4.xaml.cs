@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace PellaVik.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GroupTrainingPage : ContentPage {
 
         private DataTemplate CreateBookingItemTemplate() {
@@ -69,17 +68,6 @@ namespace PellaVik.Views {
                 container.Children.Add(grid);
                 return container;
             });
-        }
-
-        private Style FindStyle(string key) {
-            object value;
-            if (Resources != null && Resources.TryGetValue(key, out value)) {
-                return (Style)value;
-            }
-            // Falls back to application-wide resources when the page has no such key; the indexer
-            // throws KeyNotFoundException if neither defines it, and the cast throws if the
-            // resource is not a Style.
-            return (Style)Application.Current.Resources[key];
         }
     }
 }

@@ -9,6 +9,9 @@ namespace PellaVik.Views
     {
         private sealed partial class BookingItemTemplate
         {
+            internal GroupTrainingPage root;
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one booking row. Each call creates new controls and its own name scope, so
             /// rows never share elements.
