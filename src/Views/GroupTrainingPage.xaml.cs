@@ -79,7 +79,7 @@ namespace PellaVik.Views
                 lblNoRecordFound3.IsVisible = false;
                 ShowLoading(true);
                 var service = new ApiService();
-                var response = await service.GetPersonalTrainingPageInitialAsync();
+                var response = await service.GetGroupTrainingPageInitialAsync();
                 // Turned off right after the call so that a null response does not leave the
                 // spinner running.
                 ShowLoading(false);
