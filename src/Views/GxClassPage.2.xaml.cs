@@ -7,7 +7,6 @@ using ZXing.Net.Mobile.Forms;
 
 namespace PellaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GxClassPage : ContentPage
     {
         // Definition of load Gx Class List view as DataTemplate

@@ -3,14 +3,8 @@ namespace PellaVik.Views
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GxClassPage : ContentPage
     {
-        public GxClassPage()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the per-booking row: a date line, the class image with description and trainer
         /// beside it, and a full-width cancel button. The factory runs once per created cell, so

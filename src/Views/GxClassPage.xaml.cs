@@ -18,6 +18,8 @@ namespace PellaVik.Views
         public GxClassPage()
         {
             InitializeComponent();
+            cvGxClassUpcomingList.ItemTemplate = CreateBookingItemTemplate();
+            cvGxClassPrevoiusList.ItemTemplate = new DataTemplate(new GxClassListTemplate { root = this }.LoadDataTemplate);
             Shell.SetTabBarIsVisible(this, false);
             SetLabels();
         }
