@@ -195,7 +195,7 @@ namespace PellaVik.Device
                 if (s.Line != null)
                     sb.Append(' ', 2 * s.Depth).Append(s.Line).Append('\n');
             foreach (var e in FlyoutEntries(shell))
-                sb.Append(e is MenuItem ? "MenuItem: " : "FlyoutItem: ").Append(FlyoutText(e)).Append('\n');
+                sb.Append(e is MenuItem || e.GetType().Name == "MenuShellItem" ? "MenuItem: " : "FlyoutItem: ").Append(FlyoutText(e)).Append('\n');
             return sb.ToString().TrimEnd('\n');
         });
 
