@@ -20,7 +20,7 @@ namespace PellaVik.Device
     public sealed class Phone : IDisposable
     {
         readonly MainLoop loop;
-        readonly Screen screen = new Screen();
+        readonly Screen screen;
         readonly List<string> log = new List<string>();
         Application app;
         Page shownPage;
@@ -31,6 +31,7 @@ namespace PellaVik.Device
         public Phone()
         {
             loop = new MainLoop(Report);
+            screen = new Screen(Report);
         }
 
         /// <summary>The page on the screen now.</summary>
@@ -257,7 +258,16 @@ namespace PellaVik.Device
                 Report($"(the app was still busy after {IdleLimit.TotalSeconds:0} s)");
             return loop.Invoke(() =>
             {
-                UpdateShownPage();
+                string text;
+                try
+                {
+                    UpdateShownPage();
+                    text = Screen.Print(shownPage, Read(), Tabs());
+                }
+                catch (Exception e)
+                {
+                    text = "EXCEPTION: the screen could not be shown: " + MainLoop.Describe(e) + "\n";
+                }
                 var sb = new StringBuilder();
                 if (message != null)
                     sb.Append(message).Append('\n');
@@ -267,8 +277,7 @@ namespace PellaVik.Device
                         sb.Append(line).Append('\n');
                     log.Clear();
                 }
-                sb.Append(Screen.Print(shownPage, Read(), Tabs()));
-                return sb.ToString();
+                return sb.Append(text).ToString();
             });
         }
 
@@ -461,7 +470,12 @@ namespace PellaVik.Device
             if (!(app?.MainPage is Shell shell) || shell.CurrentItem == null || shownPage == null)
                 return null;
             var item = shell.CurrentItem;
-            if (app.MainPage.Navigation.ModalStack.Count > 0 || !Shell.GetTabBarIsVisible(shownPage) || !((IShellItemController)item).ShowTabs)
+            if (app.MainPage.Navigation.ModalStack.Count > 0 || !((IShellItemController)item).ShowTabs)
+                return null;
+            // As Shell's renderers read it (Shell.GetEffectiveValue, internal).
+            var effective = typeof(Shell).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+                .First(m => m.Name == "GetEffectiveValue" && m.GetParameters().Length == 2).MakeGenericMethod(typeof(bool));
+            if (!(bool)effective.Invoke(shell, new object[] { Shell.TabBarIsVisibleProperty, true }))
                 return null;
             return "Tabs: " + string.Join(" | ", ((IShellItemController)item).GetItems()
                 .Select(s => s == item.CurrentItem ? "[" + s.Title + "]" : s.Title));

@@ -83,8 +83,7 @@ namespace PellaVik.Device
             }
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() =>
-            throw new NotSupportedException("the device stand-in keeps no files");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new NoFiles();
 
         public void OpenUriAction(Uri uri) => report("OPEN: " + uri);
 
@@ -93,6 +92,17 @@ namespace PellaVik.Device
         // No layout is done here; a small size keeps measuring code quiet.
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
             new SizeRequest(new Size(100, 40));
+    }
+
+    /// <summary>The app's file store (Forms keeps its image cache there): it keeps nothing.</summary>
+    sealed class NoFiles : IIsolatedStorageFile
+    {
+        public Task CreateDirectoryAsync(string path) => Task.CompletedTask;
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(true);
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(false);
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(DateTimeOffset.MinValue);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(new MemoryStream());
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new MemoryStream());
     }
 
     /// <summary>Animation ticks, every 16 ms on the main loop while animations run.</summary>

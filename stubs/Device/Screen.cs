@@ -32,13 +32,22 @@ namespace PellaVik.Device
         readonly ConditionalWeakTable<Element, Dictionary<object, Element>> itemViews =
             new ConditionalWeakTable<Element, Dictionary<object, Element>>();
 
+        readonly Action<string> report;
+
+        public Screen(Action<string> report) { this.report = report; }
+
         public List<Shown> Read(Page page)
         {
             var shown = new List<Shown>();
             if (page == null)
                 return shown;
             foreach (var tool in page.ToolbarItems)
-                shown.Add(new Shown { Element = tool, Name = tool.StyleId, Text = tool.Text, Line = Line("ToolbarItem", tool.StyleId, tool.Text + (tool.IsEnabled ? "" : " (disabled)")) });
+            {
+                // An item with no text shows its icon.
+                string text = string.IsNullOrEmpty(tool.Text) ? Source(tool.IconImageSource) : tool.Text;
+                string line = (string.IsNullOrEmpty(tool.Text) ? "icon " : "") + text + (tool.IsEnabled ? "" : " (disabled)");
+                shown.Add(new Shown { Element = tool, Name = Named(tool), Text = text, Line = Line("ToolbarItem", Named(tool), line) });
+            }
             if (page is ContentPage cp && cp.Content != null)
                 Walk(cp.Content, 0, null, 0, shown);
             return shown;
@@ -74,10 +83,12 @@ namespace PellaVik.Device
             if (element is VisualElement ve && !ve.IsVisible)
                 return;
             string text = ShownText(element);
-            string name = string.IsNullOrEmpty(element.StyleId) ? null : element.StyleId;
+            string name = Named(element);
             string line = null;
             if (text != null)
                 line = Line(TypeName(element), name, text);
+            else if (name != null && element is Label)
+                line = Line(TypeName(element), name, "\"\"");
             else if (name != null && element is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
                 line = Line(TypeName(element), name, "(tappable)");
             shown.Add(new Shown { Element = element, Name = name, Text = text, Line = line, Depth = depth, List = list, Item = item });
@@ -146,14 +157,22 @@ namespace PellaVik.Device
             {
                 if (item == null || !old.TryGetValue(item, out var view) && !kept.TryGetValue(item, out view))
                 {
-                    var template = itemsView.ItemTemplate;
-                    if (template is DataTemplateSelector selector)
-                        template = selector.SelectTemplate(item, itemsView);
-                    view = template?.CreateContent() as View;
-                    if (view != null)
+                    try
                     {
-                        view.BindingContext = item;
-                        itemsView.AddLogicalChild(view);
+                        var template = itemsView.ItemTemplate;
+                        if (template is DataTemplateSelector selector)
+                            template = selector.SelectTemplate(item, itemsView);
+                        view = template?.CreateContent() as View;
+                        if (view != null)
+                        {
+                            view.BindingContext = item;
+                            itemsView.AddLogicalChild(view);
+                        }
+                    }
+                    catch (Exception e)
+                    {
+                        report($"EXCEPTION: item {result.Count + 1} of {listElement.StyleId ?? listElement.GetType().Name} could not be shown: {MainLoop.Describe(e)}");
+                        view = null;
                     }
                 }
                 if (item != null) kept[item] = view;
@@ -167,6 +186,8 @@ namespace PellaVik.Device
         }
 
         static string TypeName(Element e) => e.GetType().Name;
+
+        static string Named(Element e) => string.IsNullOrEmpty(e.StyleId) ? null : e.StyleId;
 
         static string Line(string type, string name, string text) =>
             type + (name != null ? " " + name : "") + ": " + text;
