@@ -149,7 +149,7 @@ namespace PellaVik.Device
             var items = Screen.ItemsOf(list);
             if (index < 1 || index > items.Count)
                 return $"{target} has no item {index}";
-            return SelectItem(list, index - 1, items[index - 1]) ?? null;
+            return SelectItem(list, index - 1, items[index - 1]);
         });
 
         /// <summary>Switches to the Shell tab titled <paramref name="title"/>.</summary>
@@ -293,11 +293,18 @@ namespace PellaVik.Device
                     return;
                 var old = shownPage;
                 shownPage = top;
-                old?.SendDisappearing();
-                if (top != null)
+                try
                 {
-                    top.IsPlatformEnabled = true;
-                    top.SendAppearing();
+                    old?.SendDisappearing();
+                    if (top != null)
+                    {
+                        top.IsPlatformEnabled = true;
+                        top.SendAppearing();
+                    }
+                }
+                catch (Exception e)
+                {
+                    Report("EXCEPTION: " + MainLoop.Describe(e));
                 }
             }
         }
