@@ -13,9 +13,14 @@ namespace PellaVik
         public AppShell()
         {
             InitializeComponent();
+        }
 
-            // Name and e-mail are read once here, so a later login in the same shell instance
-            // keeps the old header text; an empty default shows blank labels.
+        protected override void OnNavigated(ShellNavigatedEventArgs args)
+        {
+            base.OnNavigated(args);
+
+            // Name and e-mail are read after each navigation, so a login in the same shell
+            // instance shows the new member; an empty default shows blank labels.
             lblCustomerName.Text = Preferences.Get("CustomerName", "");
             lblCustomerEmail.Text = Preferences.Get("CustomerEmail", "");
         }
