@@ -62,8 +62,7 @@ namespace PellaVik
             Shell.SetTabBarIsVisible(this, false);
             Shell.SetNavBarIsVisible(this, false);
             this.FlyoutIsPresented = false;
-            // "PT" and "GX" select the list variant; the menu items for these handlers are not
-            // declared in the XAML.
+            // "PT" and "GX" select the list variant.
             await Shell.Current.Navigation.PushAsync(new TrainerListPage("PT"));
         }
 

@@ -59,11 +59,12 @@ namespace PellaVik.Device
             string verb = space < 0 ? line : line.Substring(0, space);
             string rest = space < 0 ? "" : line.Substring(space + 1).Trim();
             string first = rest, tail = "";
-            int split = rest.IndexOf(' ');
+            // A quoted first word may hold spaces (an entry known by its placeholder).
+            int split = rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0 ? rest.IndexOf('"', 1) + 1 : rest.IndexOf(' ');
             if (split >= 0)
             {
-                first = rest.Substring(0, split);
-                tail = rest.Substring(split + 1).Trim();
+                first = Unquote(rest.Substring(0, split));
+                tail = rest.Substring(split).Trim();
             }
             switch (verb)
             {

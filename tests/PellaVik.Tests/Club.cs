@@ -13,9 +13,9 @@ namespace PellaVik.Tests
         public readonly Phone Phone = new Phone();
         public readonly string BaseUrl;
 
-        public Club()
+        public Club(string seedPath = null)
         {
-            Server = ClubServer.Create("http://127.0.0.1:0");
+            Server = ClubServer.Create("http://127.0.0.1:0", seedPath);
             Server.StartAsync().GetAwaiter().GetResult();
             BaseUrl = ClubServer.BaseUrl(Server);
         }
