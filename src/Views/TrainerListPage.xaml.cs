@@ -162,7 +162,7 @@ namespace PellaVik.Views
 
             if (trainerType == "PT")
             {
-                lblTrainerContainer.Text = "Peronal Training";
+                lblTrainerContainer.Text = "Personal Training";
             }
             else
             {
