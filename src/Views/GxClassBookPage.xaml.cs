@@ -139,9 +139,10 @@ namespace PellaVik.Views
         public void FillCalendarDates()
         {
 
-            // The end date is excluded, so the strip covers today plus the next 29 days. Each
-            // entry keeps the current time of day.
-            for (DateTime date = DateTime.Now, endDate = DateTime.Now.AddDays(30); date < endDate; date = date.AddDays(1))
+            // Each appearance builds the strip anew. The end date is excluded, so the strip
+            // covers today plus the next 29 days. Each entry keeps the current time of day.
+            list = new List<CalendarDate>();
+            for (DateTime date = DateTime.Now, endDate = date.AddDays(30); date < endDate; date = date.AddDays(1))
             {
                 CalendarDate cal = new CalendarDate();
                 cal.Day = date.Day;
