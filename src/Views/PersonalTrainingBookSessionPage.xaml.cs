@@ -117,7 +117,7 @@ namespace PellaVik.Views
         {
             list = new List<CalendarDate>();
             DateTime start = DateTime.Now;
-            DateTime end = DateTime.Now.AddDays(30);
+            DateTime end = start.AddDays(30);
             // The condition "date < end" gives exactly thirty entries, from today through the
             // twenty-ninth day after it.
             for (DateTime date = start; date < end; date = date.AddDays(1))
