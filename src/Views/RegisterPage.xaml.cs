@@ -108,6 +108,11 @@ namespace PellaVik.Views
             ShowLoading(false);
             if (x == true)
             {
+                // The new shell reads the flyout header from Preferences, so the new member's
+                // name and e-mail are stored before it is made.
+                var customerInfo = (await apiService.GetDashboardAsync()).DashboardModel.CustomerDetail;
+                Preferences.Set("CustomerName", customerInfo.FirstName + " " + customerInfo.LastName);
+                Preferences.Set("CustomerEmail", customerInfo.Email);
                 Application.Current.MainPage = new AppShell();
             }
             else

@@ -86,6 +86,9 @@ namespace PellaVik.Tests
                 Assert.Contains("ALERT:  | Your account has been created.", screen);
                 Assert.Equal("DashboardPage", club.Phone.Page.GetType().Name);
                 Assert.Contains("Label: PV100104", screen);
+                string flyout = club.Phone.Flyout();
+                Assert.Contains("Label lblCustomerName: Karim Nassar", flyout);
+                Assert.Contains("Label lblCustomerEmail: karim.nassar@mail.example", flyout);
             }
         }
 
