@@ -1,6 +1,6 @@
 // Stands in for the phone (Xamarin.Forms' platform renderers and the device): not a real
-// platform. Starts the app on the device and takes a member's commands, one a line, on standard
-// input; prints the screen as text after each.
+// platform. Starts the app on the device, with the preferences its last run stored, and takes a
+// member's commands, one a line, on standard input; prints the screen as text after each.
 using System;
 using System.Globalization;
 
@@ -30,7 +30,7 @@ namespace PellaVik.Device
             {
                 try
                 {
-                    Console.Write(phone.Start(api));
+                    Console.Write(phone.Start(api, keepStorage: true));
                 }
                 catch (Exception e)
                 {

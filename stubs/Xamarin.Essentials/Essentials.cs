@@ -3,41 +3,66 @@
 // calls, as a phone with a network and no other app installed answers them.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 
 namespace Xamarin.Essentials
 {
     public static class Preferences
     {
-        static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        // One file in the user's local application data folder, as a phone keeps them in the
+        // app's storage: read when first used, written when a value changes.
+        static readonly string path = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PellaVik", "preferences.json");
+
+        static readonly object gate = new object();
+        static Dictionary<string, string> values;
+
+        static Dictionary<string, string> Values => values ?? (values = File.Exists(path)
+            ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path))
+            : new Dictionary<string, string>());
+
+        static void Save()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, JsonConvert.SerializeObject(values));
+        }
 
         public static string Get(string key, string defaultValue)
         {
-            lock (values)
-                return values.TryGetValue(key, out var value) ? value : defaultValue;
+            lock (gate)
+                return Values.TryGetValue(key, out var value) ? value : defaultValue;
         }
 
         public static void Set(string key, string value)
         {
-            lock (values)
+            lock (gate)
             {
                 if (value == null)
-                    values.Remove(key);
+                    Values.Remove(key);
                 else
-                    values[key] = value;
+                    Values[key] = value;
+                Save();
             }
         }
 
         public static void Remove(string key)
         {
-            lock (values)
-                values.Remove(key);
+            lock (gate)
+            {
+                if (Values.Remove(key))
+                    Save();
+            }
         }
 
         public static void Clear()
         {
-            lock (values)
-                values.Clear();
+            lock (gate)
+            {
+                values = new Dictionary<string, string>();
+                Save();
+            }
         }
     }
 
