@@ -7,6 +7,8 @@ namespace PellaVik.Views
     public partial class PersonalTrainingConfirmationDialogPage : ContentPage
 
     {
+        // Where the View Bookings loop starts; a page built for a longer stack starts it higher.
+        readonly int loopStart = 2;
 
         public PersonalTrainingConfirmationDialogPage()
 
@@ -15,6 +17,11 @@ namespace PellaVik.Views
             InitializeComponent();
 
             SetLabels();
+        }
+
+        protected PersonalTrainingConfirmationDialogPage(int loopStart) : this()
+        {
+            this.loopStart = loopStart;
         }
 
 
@@ -27,10 +34,11 @@ namespace PellaVik.Views
 
         {
 
-            // The loop body runs exactly once (i is 2, then 1 fails the test). It removes the page
-            // just below this one, so the following PopAsync lands two levels back. The stack
-            // needs at least three pages here or the index goes out of range.
-            for (int i = 2; i > 1; i--)
+            // The loop body runs loopStart - 1 times (once for the default 2). Each run removes
+            // the page just below this one, so the following PopAsync lands that many levels
+            // further back. The stack needs at least loopStart + 1 pages here or the index goes
+            // out of range.
+            for (int i = loopStart; i > 1; i--)
 
             {
 
