@@ -14,7 +14,8 @@ namespace Xamarin.Essentials
         // One file in the user's local application data folder, as a phone keeps them in the
         // app's storage: read when first used, written when a value changes.
         static readonly string path = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "PellaVik", "preferences.json");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
+            "PellaVik", "preferences.json");
 
         static readonly object gate = new object();
         static Dictionary<string, string> values;
