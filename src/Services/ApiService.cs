@@ -91,7 +91,7 @@ namespace PellaVik.Services
             if (loginResult.AccessToken != null)
             {
                 Preferences.Set("Username", username);
-                Preferences.Set("Password", password);
+                await SecureStorage.SetAsync("Password", password);
                 Preferences.Set("Token", loginResult.AccessToken);
                 Preferences.Set("RefreshToken", loginResult.RefreshToken.ToString() ?? "");
                 Preferences.Set("TokenExpire", loginResult.Expires);
@@ -121,7 +121,7 @@ namespace PellaVik.Services
             if (loginResult.AccessToken != null)
             {
                 Preferences.Set("Username", username);
-                Preferences.Set("Password", password);
+                await SecureStorage.SetAsync("Password", password);
                 Preferences.Set("Token", loginResult.AccessToken);
                 Preferences.Set("RefreshToken", loginResult.RefreshToken.ToString() ?? "");
                 Preferences.Set("TokenExpire", loginResult.Expires);
@@ -132,6 +132,7 @@ namespace PellaVik.Services
             {
                 Preferences.Remove("Username");
                 Preferences.Remove("Password");
+                SecureStorage.Remove("Password");
                 Preferences.Remove("Token");
                 Preferences.Remove("RefreshToken");
                 Preferences.Remove("TokenExpire");
@@ -631,7 +632,7 @@ namespace PellaVik.Services
             var serializedBookBody = JsonConvert.SerializeObject(new
             {
                 locationId = locationId,
-                SlotBookingType = "",
+                SlotBookingType = SlotBookingType,
                 CheckinSlotId = CheckinSlotId,
                 customerId = Preferences.Get("CustomerId", "-1")
             });

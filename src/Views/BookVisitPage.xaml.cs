@@ -15,6 +15,7 @@ namespace PellaVik.Views
         private int homeClubId = -1;
         public List<LocationList> LocationLists;
         public List<CheckinSlotModel> checkinSlotList = new List<CheckinSlotModel>();
+        private int slotRequestCount = 0;
 
         public BookVisitPage()
         {
@@ -112,9 +113,10 @@ namespace PellaVik.Views
             {
                 this.ShowLoading(true);
                 var serv = new ApiService();
-                // Clears the list before the request, so an earlier result is not kept if this
-                // call fails.
-                this.checkinSlotList.Clear();
+                // Clears the shown list before the request, so an earlier result is not kept if
+                // this call fails.
+                cvVisitSlotList.ItemsSource = this.checkinSlotList = new List<CheckinSlotModel>();
+                var slotRequest = ++slotRequestCount;
 
                 if (pickerLocation.SelectedItem != null)
                 {
@@ -123,6 +125,9 @@ namespace PellaVik.Views
                     // Only the calendar date is sent: the text round trip drops the time part, and
                     // a location with no id is sent as -1.
                     var result = await serv.GetAllCheckinSlotList(locationId ?? -1, Convert.ToDateTime(dpSlotDate.Date.ToShortDateString()));
+                    // A reply to an earlier club or date is dropped once a newer request is made.
+                    if (slotRequest != slotRequestCount)
+                        return;
                     this.ShowLoading(false);
 
                     if (result != null)

@@ -840,30 +840,26 @@ namespace PellaVik.Views
                     // so a backslash would show in its label.
                     if (translation.TranslationKey == "BookClassConfirmationMessage")
                     {
-                        // Replace is called on the received text itself, so a null
-                        // EnglishTranslation throws here. The Arabic line then never runs, and the
-                        // catch ends the whole loop, leaving every later entry unapplied.
-                        LanguageUtility.BookClassConfirmationMessage_en = translation.EnglishTranslation.Replace("\\n", "\n");
-                        // This runs after the English assignment. If only the Arabic text is null,
-                        // the English half of this pair is already updated when the exception is
-                        // thrown, while the Arabic half keeps its old value.
-                        LanguageUtility.BookClassConfirmationMessage_ar = translation.ArabicTranslation.Replace("\\n", "\n");
+                        // A missing text is stored as null, as for every other key, and the loop
+                        // goes on to the later entries.
+                        LanguageUtility.BookClassConfirmationMessage_en = translation.EnglishTranslation?.Replace("\\n", "\n");
+                        LanguageUtility.BookClassConfirmationMessage_ar = translation.ArabicTranslation?.Replace("\\n", "\n");
                     }
                     if (translation.TranslationKey == "BookClassWithSpotConfirmationMessage")
                     {
                         // The same rule applies as for BookClassConfirmationMessage. The texts are
                         // split on the literal backslash-n before storing, and a null text on
-                        // either side stops the loop.
-                        LanguageUtility.BookClassWithSpotConfirmationMessage_en = translation.EnglishTranslation.Replace("\\n", "\n");
-                        LanguageUtility.BookClassWithSpotConfirmationMessage_ar = translation.ArabicTranslation.Replace("\\n", "\n");
+                        // either side is stored as null.
+                        LanguageUtility.BookClassWithSpotConfirmationMessage_en = translation.EnglishTranslation?.Replace("\\n", "\n");
+                        LanguageUtility.BookClassWithSpotConfirmationMessage_ar = translation.ArabicTranslation?.Replace("\\n", "\n");
                     }
                     if (translation.TranslationKey == "SpotAlreadyBooked")
                     {
                         // This is the third and last key that gets line-break conversion. Any new
                         // multi-line message needs the same Replace call, or its breaks will show
                         // as a backslash and an n.
-                        LanguageUtility.SpotAlreadyBooked_en = translation.EnglishTranslation.Replace("\\n", "\n");
-                        LanguageUtility.SpotAlreadyBooked_ar = translation.ArabicTranslation.Replace("\\n", "\n");
+                        LanguageUtility.SpotAlreadyBooked_en = translation.EnglishTranslation?.Replace("\\n", "\n");
+                        LanguageUtility.SpotAlreadyBooked_ar = translation.ArabicTranslation?.Replace("\\n", "\n");
                     }
                     if (translation.TranslationKey == "NoRecordsFound")
                     {

@@ -118,7 +118,7 @@ namespace PellaVik.Views
 
                 // Re-validates the stored credentials on every appearance, so a saved token alone
                 // never skips the server login check.
-                bool loginCheck = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), Preferences.Get("Password", ""));
+                bool loginCheck = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
 
                 ShowLoading(false);
 

@@ -24,8 +24,7 @@ namespace PellaVik.Views
 
         private void OnBack_Clicked(object sender, System.EventArgs e)
         {
-            // Marks the user as logged in before leaving, even though no reset took place.
-            App.IsLoggedIn = true;
+            App.IsLoggedIn = false;
             Navigation.PopModalAsync();
         }
 

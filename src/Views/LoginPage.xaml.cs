@@ -62,9 +62,10 @@ namespace PellaVik.Views
                 {
                     App.IsLoggedIn = true;
                     // Runs before navigation so the stored member and trainer details are in place
-                    // when the next page reads them. Its result is not checked because it returns
-                    // true on every path.
-                    await GetInitialData();
+                    // when the next page reads them; when they could not be loaded, the member
+                    // stays on this page.
+                    if (!await GetInitialData())
+                        return;
                     // With a subscriber, the page was pushed onto an existing stack, so it pops to
                     // root before raising the event; without one, the app shell replaces the whole
                     // main page.
@@ -103,7 +104,7 @@ namespace PellaVik.Views
                 // again only if that login fails.
                 layoutRelativeContainer.IsVisible = false;
                 ApiService service = new ApiService();
-                bool loginResponse = await service.LoginDashboardAsync(Preferences.Get("Username", ""), Preferences.Get("Password", ""));
+                bool loginResponse = await service.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
                 
                 if (loginResponse)
                 {
@@ -170,7 +171,7 @@ namespace PellaVik.Views
                 await App.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
             }
 
-            return true;
+            return false;
         }
         private void OnForgotPassword_Clicked(object sender, EventArgs e)
         {

@@ -63,7 +63,7 @@ namespace PellaVik.Views
                     if (response.Success == true)
                     {
                         Preferences.Set("Username", username);
-                        Preferences.Set("Password", password);
+                        await SecureStorage.SetAsync("Password", password);
                         await Application.Current.MainPage.DisplayAlert("", response.Message, "Ok");
                         checkLogin();
                     }
@@ -104,7 +104,7 @@ namespace PellaVik.Views
         {
             ShowLoading(true);
             ApiService apiService = new ApiService();
-            var x = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), Preferences.Get("Password", ""));
+            var x = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
             ShowLoading(false);
             if (x == true)
             {

@@ -41,7 +41,7 @@ namespace PellaVik.Device
         public Application App => app;
 
         /// <summary>
-        /// Starts the app as a newly installed one: stored preferences cleared (unless
+        /// Starts the app as a newly installed one: stored preferences and secure storage cleared (unless
         /// <paramref name="keepStorage"/>), the server at <paramref name="apiUrl"/> when given.
         /// </summary>
         public string Start(string apiUrl = null, bool keepStorage = false)
@@ -53,7 +53,10 @@ namespace PellaVik.Device
                 Xamarin.Forms.Device.SetIdiom(TargetIdiom.Phone);
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 if (!keepStorage)
+                {
                     Xamarin.Essentials.Preferences.Clear();
+                    Xamarin.Essentials.SecureStorage.RemoveAll();
+                }
                 if (apiUrl != null)
                     PellaVik.Service.CommonUtility.BaseUrl = apiUrl;
                 MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, OnAlert);

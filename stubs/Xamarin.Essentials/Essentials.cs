@@ -11,32 +11,68 @@ namespace Xamarin.Essentials
 {
     public static class Preferences
     {
-        // One file in the user's local application data folder, as a phone keeps them in the
-        // app's storage: read when first used, written when a value changes.
-        static readonly string path = Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
-            "PellaVik", "preferences.json");
+        static readonly FileStore store = new FileStore("preferences.json");
 
-        static readonly object gate = new object();
-        static Dictionary<string, string> values;
+        public static string Get(string key, string defaultValue) => store.Get(key) ?? defaultValue;
 
-        static Dictionary<string, string> Values => values ?? (values = File.Exists(path)
+        public static void Set(string key, string value) => store.Set(key, value);
+
+        public static void Remove(string key) => store.Remove(key);
+
+        public static void Clear() => store.Clear();
+    }
+
+    // The phone keeps these encrypted with a key from its keystore; this device has no keystore, so
+    // they are kept in a file of their own, apart from the preferences.
+    public static class SecureStorage
+    {
+        static readonly FileStore store = new FileStore("securestorage.json");
+
+        public static Task<string> GetAsync(string key) => Task.FromResult(store.Get(key));
+
+        public static Task SetAsync(string key, string value)
+        {
+            store.Set(key, value);
+            return Task.CompletedTask;
+        }
+
+        public static bool Remove(string key) => store.Remove(key);
+
+        public static void RemoveAll() => store.Clear();
+    }
+
+    // One file in the user's local application data folder, as a phone keeps them in the app's
+    // storage: read when first used, written when a value changes.
+    sealed class FileStore
+    {
+        readonly string path;
+        readonly object gate = new object();
+        Dictionary<string, string> values;
+
+        public FileStore(string fileName)
+        {
+            path = Path.Combine(
+                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
+                "PellaVik", fileName);
+        }
+
+        Dictionary<string, string> Values => values ?? (values = File.Exists(path)
             ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path))
             : new Dictionary<string, string>());
 
-        static void Save()
+        void Save()
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllText(path, JsonConvert.SerializeObject(values));
         }
 
-        public static string Get(string key, string defaultValue)
+        public string Get(string key)
         {
             lock (gate)
-                return Values.TryGetValue(key, out var value) ? value : defaultValue;
+                return Values.TryGetValue(key, out var value) ? value : null;
         }
 
-        public static void Set(string key, string value)
+        public void Set(string key, string value)
         {
             lock (gate)
             {
@@ -48,16 +84,18 @@ namespace Xamarin.Essentials
             }
         }
 
-        public static void Remove(string key)
+        public bool Remove(string key)
         {
             lock (gate)
             {
-                if (Values.Remove(key))
-                    Save();
+                if (!Values.Remove(key))
+                    return false;
+                Save();
+                return true;
             }
         }
 
-        public static void Clear()
+        public void Clear()
         {
             lock (gate)
             {
