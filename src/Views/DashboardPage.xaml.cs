@@ -41,7 +41,15 @@ namespace PellaVik.Views
 
             // OnAppearing runs again when a pushed page is popped, so returning from a shortcut
             // page repeats the login check and reloads all dashboard data.
-            await CheckLoginStatus();
+            try
+            {
+                await CheckLoginStatus();
+            }
+            catch (Exception ex)
+            {
+                ShowLoading(false);
+                ErrorHandling(ex);
+            }
 
             SetLabels();
         }

@@ -85,6 +85,21 @@ namespace PellaVik.Tests
         }
 
         [Fact]
+        public void Starting_with_a_stored_token_while_the_club_cannot_be_reached_shows_the_error()
+        {
+            using (var club = new Club())
+            {
+                club.LogIn();
+                club.Server.StopAsync().GetAwaiter().GetResult();
+
+                string screen = club.Start(keepStorage: true);
+
+                Assert.Contains("ALERT:", screen);
+                Assert.DoesNotContain("EXCEPTION", screen);
+            }
+        }
+
+        [Fact]
         public void The_dashboards_translations_replace_the_page_texts()
         {
             using (var club = new Club())
