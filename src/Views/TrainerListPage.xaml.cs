@@ -194,8 +194,8 @@ namespace PellaVik.Views
                     string searchValue = searchBar.Text.Trim().ToLower();
 
                     // Case-insensitive match anywhere in the name, always over the full loaded
-                    // list rather than the current filter.
-                    var dResult = trainerDetails.Where(x => x.DisplayEmployeeName.ToLower().Contains(searchValue));
+                    // list rather than the current filter; with no list loaded nothing shows.
+                    var dResult = trainerDetails?.Where(x => x.DisplayEmployeeName.ToLower().Contains(searchValue));
 
 
                     cvTrainerList.ItemsSource = dResult;

@@ -43,6 +43,20 @@ namespace PellaVik.Tests
         }
 
         [Fact]
+        public void Searching_trainers_after_their_load_failed_shows_no_trainers()
+        {
+            using (var club = new Club())
+            {
+                club.LogIn();
+                club.Server.StopAsync().GetAwaiter().GetResult();
+                club.Phone.Menu("Personal Training");
+                string screen = club.Phone.Type("Search trainers", "SAR");
+                Assert.DoesNotContain("EXCEPTION", screen);
+                Assert.Contains("CollectionView cvTrainerList: no items", screen);
+            }
+        }
+
+        [Fact]
         public void Notifications_tab_shows_the_members_notifications_with_date_and_text()
         {
             using (var club = new Club())
