@@ -230,8 +230,7 @@ namespace PellaVik.Views
             var lang = Preferences.Get("LanguageSelected", "en");
             if (lang != "en")
             {
-                // Both branches keep left-to-right flow, so only the title follows the language.
-                this.FlowDirection = FlowDirection.LeftToRight;
+                this.FlowDirection = FlowDirection.RightToLeft;
                 this.Title = LanguageUtility.CryoSession_ar;
             }
             else

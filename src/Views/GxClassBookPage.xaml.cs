@@ -199,7 +199,7 @@ namespace PellaVik.Views
             // Any stored language other than "en" gets the _ar labels.
             if (language != "en")
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.BookClass_ar;
                 lblNoRecordFound.Text = LanguageUtility.NoSessionAavailable_ar;
             }

@@ -195,7 +195,7 @@ namespace PellaVik.Views
             }
             else
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.Classes_ar;
                 lblBookGxClassContainer.Text = LanguageUtility.Classes_ar;
                 btnBookSession.Text = LanguageUtility.BookClass_ar;

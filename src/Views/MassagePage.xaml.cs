@@ -233,11 +233,10 @@ namespace PellaVik.Views
             var width = mainDisplayInfo.Width / mainDisplayInfo.Density;
             pnlContainer.WidthRequest = width;
 
-            // Any stored language other than "en" takes the _ar title; both branches keep
-            // left-to-right flow.
+            // Any stored language other than "en" takes the _ar title and right-to-left flow.
             if (Preferences.Get("LanguageSelected", "en") != "en")
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.MassageSession_ar;
             }
             else

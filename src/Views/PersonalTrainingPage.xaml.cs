@@ -228,7 +228,7 @@ namespace PellaVik.Views
             var prf = Preferences.Get("LanguageSelected", "en");
             if (prf != "en")
             {
-                this.FlowDirection = FlowDirection.LeftToRight;
+                this.FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.PersonalTraining_ar;
                 lblBuyTrainingSession.Text = LanguageUtility.BuyTrainingSession_ar;
                 lblSelectTrainer.Text = LanguageUtility.SelectedTrainer_ar;

@@ -177,7 +177,7 @@ namespace PellaVik.Views
             }
             else
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.Trainers_ar;
             }            
         }
