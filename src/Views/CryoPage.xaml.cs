@@ -41,8 +41,7 @@ namespace PellaVik.Views
             // switch happens before the data arrives.
             InitailLoad();
 
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
         }
 
         private async void btnBookPT_Clicked(object sender, EventArgs e)

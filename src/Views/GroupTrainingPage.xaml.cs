@@ -43,8 +43,7 @@ namespace PellaVik.Views
             // Not awaited: the Upcoming view is made visible below before the load finishes.
             InitailLoad();
 
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
         }
 
         private async void btnBookPT_Clicked(object sender, EventArgs e)

@@ -32,8 +32,7 @@ namespace PellaVik.Views
             // Runs on every appearance, so returning from booking or buying refreshes both lists.
             InitailLoad();
             // Each appearance starts on the upcoming tab, whichever tab was last selected.
-            viewUpcoming.IsVisible = true;
-            viewBooked.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
         }
         private async void OnBookSessionClicked(object sender, System.EventArgs e)
         {

@@ -34,11 +34,10 @@ namespace PellaVik.Views
 
             DisplayInfo mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
 
-            // Each time the page appears the data is reloaded and the upcoming tab is shown, but
-            // the tab underline styles keep whatever was tapped last.
+            // Each time the page appears the data is reloaded and the upcoming tab is shown and
+            // marked as selected, whichever tab was tapped last.
             InitailLoad();
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
 
         }
 

@@ -39,8 +39,7 @@ namespace PellaVik.Views
             // The load is started without awaiting it. The tab switch below runs right away, so
             // the page always reopens on the Upcoming tab.
             InitailLoad();
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
 
         }
 
