@@ -96,10 +96,14 @@ namespace PellaVik.Views
                     cvPtRemaining.ItemsSource = result.PersonalTrainingPageModel.RemainingSessions;
                     personalTrainingListRemaining = result.PersonalTrainingPageModel.RemainingSessions;
                     // Fewer than five remaining sessions shrink the list to 50 units per row (3
-                    // rows give 150); five or more keep the height from the layout.
+                    // rows give 150); five or more get back the height from the layout.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = personalTrainingListRemaining.Count() * 50;
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
                     // An empty list gets one 50-unit row of height so the "no record" label still
                     // has room.

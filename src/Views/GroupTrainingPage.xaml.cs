@@ -106,10 +106,14 @@ namespace PellaVik.Views
                     personalTrainingListRemaining = response.PersonalTrainingPageModel.RemainingSessions;
 
                     // Shrinks the list to 50 units per row for 1 to 4 sessions, e.g. 3 sessions
-                    // give 150; with 5 or more the height is left as is.
+                    // give 150; otherwise the list gets back the height it was built with.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = (personalTrainingListRemaining.Count() * 50);
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
 
                     if (response.PersonalTrainingPageModel.RemainingSessions.Count() == 0)

@@ -98,10 +98,14 @@ namespace PellaVik.Views
                     personalTrainingListRemaining = model.PersonalTrainingPageModel.RemainingSessions;
 
                     // Below five rows the list is sized to its content at 50 units per row, so 3
-                    // sessions give 150; five or more keep the height set in the markup.
+                    // sessions give 150; five or more get back the height set in the markup.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = personalTrainingListRemaining.Count() * 50;
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
 
                     if (model.PersonalTrainingPageModel.RemainingSessions.Count() == 0)

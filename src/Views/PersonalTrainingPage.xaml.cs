@@ -97,10 +97,14 @@ namespace PellaVik.Views
                     // slots in it.
                     personalTrainingListRemaining = trainigPage.PersonalTrainingPageModel.RemainingSessions;
                     // Rows are 50 units tall, so fewer than five sessions shrink the list to fit;
-                    // for example, 3 sessions give 150. Five or more keep the height set in XAML.
+                    // for example, 3 sessions give 150. Five or more get back the XAML height.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = personalTrainingListRemaining.Count() * 50;
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
                     if (trainigPage.PersonalTrainingPageModel.RemainingSessions.Count() == 0)
                     {
