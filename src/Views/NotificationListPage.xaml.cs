@@ -41,11 +41,12 @@ namespace PellaVik.Views
                     cvNotificationList.ItemsSource = notifications;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                await Application.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
+                return false;
             }
-            // Always returns true, even when the call threw or returned null.
+            // Returns true even when the call returned null; false only when it threw.
             return true;
         }
     }

@@ -116,9 +116,10 @@ namespace PellaVik.Views
                     BindingContext = trainigPage;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 ShowLoading(false);
+                await Application.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
             }
         }
 

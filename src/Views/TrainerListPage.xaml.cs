@@ -91,6 +91,14 @@ namespace PellaVik.Views
                         // falls back to homeClubId itself.
                         GetTrainers();
                     }
+                    else
+                    {
+                        await Application.Current.MainPage.DisplayAlert("", res.Message, "Ok");
+                    }
+                }
+                else
+                {
+                    await Application.Current.MainPage.DisplayAlert("", "Error Occured", "Ok");
                 }
             }
             catch (Exception e)
