@@ -18,6 +18,7 @@ namespace PellaVik.Views
         Double columnWidth = 100;
         public String SelectButtonText = "Select";
         List<GxSlotList> gxSlotList;
+        int slotRequest;
 
 
         public GxClassBookPage()
@@ -68,6 +69,8 @@ namespace PellaVik.Views
 
                 currentSelection.IsSelected = true;
             }
+            if (currentSelection == null)
+                return;
 
             // DayDateTime was written with ToShortDateString under the same culture, so converting
             // it back gives the chosen day at midnight.
@@ -92,7 +95,12 @@ namespace PellaVik.Views
                 var customerId = Convert.ToInt64(Preferences.Get("CustomerId", "-1"));
                 var homeClubId = Convert.ToInt32(Preferences.Get("HomeClubId", "-1"));
 
+                var request = ++slotRequest;
                 GxClassBookSlotListResponseModel response = await apiService.GetAllGxClassSlotsForDay(homeClubId, selectedCalendarDate, customerId);
+                // A reply that arrives after a later day was chosen is dropped; that day's reply
+                // hides the loader.
+                if (request != slotRequest)
+                    return;
 
                 // The loader is hidden before the response is inspected, so it is cleared on every
                 // early return. The catch block hides it as well.

@@ -19,6 +19,7 @@ namespace PellaVik.Views
         public string BookButtonText = "Book";
         SessionUserModel sessionUserModel;
         List<SlotList> trainingSlotList;
+        int slotRequest;
         public PersonalTrainingBookSessionPage()
         {
             InitializeComponent();
@@ -68,6 +69,8 @@ namespace PellaVik.Views
             {
                 currentSelection.IsSelected = true;
             }
+            if (currentSelection == null)
+                return;
             // The date comes back from its short-date string, so its time part is midnight, while
             // OnAppearing passes the full current time.
             selectedCalendarDate = Convert.ToDateTime(currentSelection.DayDateTime);
@@ -75,8 +78,8 @@ namespace PellaVik.Views
             FillSlotData();
         }
         /// <summary>
-        /// This is async void, so callers cannot await it; a second call can finish first and
-        /// overwrite the slot list with a different day's results.
+        /// This is async void, so callers cannot await it; a reply that arrives after a later call
+        /// has started is dropped, so the list never shows an earlier day's results.
         /// </summary>
         public async void FillSlotData()
         {
@@ -85,9 +88,12 @@ namespace PellaVik.Views
                 lblNoRecordFound.IsVisible = false;
                 ShowLoading(true);
                 var service = new ApiService();
+                var request = ++slotRequest;
                 // A missing conduction or trainer id is sent as -1, and 3 is sent as the slot type
                 // argument.
                 var responseObj = await service.GetAllPersonalSlotsFoDay(sessionUserModel.ConductionId ?? -1, 3, selectedCalendarDate,sessionUserModel.TrainerId ?? -1);
+                if (request != slotRequest)
+                    return;
                 // Loading is hidden before the response is checked, so the overlay never stays up
                 // after a reply arrives.
                 ShowLoading(false);
