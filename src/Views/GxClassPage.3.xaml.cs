@@ -99,7 +99,7 @@ namespace PellaVik.Views
                 cancelButton.Clicked += btnBookingCancel_Clicked;
                 cancelButton.HorizontalOptions = LayoutOptions.FillAndExpand;
                 cancelButton.VerticalOptions = LayoutOptions.FillAndExpand;
-                cancelButton.Text = "Cancel";
+                cancelButton.Text = CancelButtonText;
                 // The cancel handler can identify which booking was tapped only through this
                 // parameter, because every row's button shares the same Clicked handler.
                 cancelButton.SetBinding(Button.CommandParameterProperty, "ConductionId");

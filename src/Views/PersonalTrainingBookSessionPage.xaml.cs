@@ -16,7 +16,7 @@ namespace PellaVik.Views
         DateTime selectedCalendarDate;
         List<CalendarDate> list = new List<CalendarDate>();
         double columnWidth = 100;
-        public string BookButtonText = "Book";
+        public string BookButtonText { get; set; } = "Book";
         SessionUserModel sessionUserModel;
         List<SlotList> trainingSlotList;
         int slotRequest;
@@ -198,7 +198,7 @@ namespace PellaVik.Views
                 FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.BookSession_ar;
                 lblNoRecordFound.Text = LanguageUtility.NoSessionAavailable_ar;
-                // BookButtonText is only a field; the template's button text stays as set in XAML.
+                // The template's Book buttons bind to BookButtonText.
                 BookButtonText = LanguageUtility.Book_ar;
             }
             else

@@ -81,7 +81,7 @@ namespace PellaVik.Views
 				btnBookingCancel.Clicked += this.root.btnBookingCancel_Clicked;
 				btnBookingCancel.HorizontalOptions = LayoutOptions.FillAndExpand;
 				btnBookingCancel.VerticalOptions = LayoutOptions.FillAndExpand;
-				btnBookingCancel.Text = "Cancel";
+				btnBookingCancel.Text = this.root.CancelButtonText;
 				// The bound ConductionId identifies which booking the click should cancel.
 				btnBookingCancel.SetBinding(Button.CommandParameterProperty, new Binding("ConductionId"));
 				btnBookingCancel.Style = FindStyle("SlotRoundedButton");

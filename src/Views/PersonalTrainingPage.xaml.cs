@@ -243,8 +243,8 @@ namespace PellaVik.Views
                 lblTrainingSession.Text = LanguageUtility.PersonalTrainingSession_ar;
                 lblUpcoming.Text = LanguageUtility.Upcoming_ar;
                 lblPrevious.Text = LanguageUtility.Previous_ar;
-                // The cancel button text is kept in a public field so item templates can bind to
-                // it.
+                // The cancel button text is kept in a public field that the upcoming list's item
+                // template reads.
                 CancelButtonText = LanguageUtility.Cancel_ar;
                 lblNoRecordFound1.Text = LanguageUtility.NoRecordsFound_ar;
                 lblNoRecordFound2.Text = LanguageUtility.NoRecordsFound_ar;
