@@ -41,8 +41,7 @@ namespace PellaVik.Views
             // switch happens before the data arrives.
             InitailLoad();
 
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
         }
 
         private async void btnBookPT_Clicked(object sender, EventArgs e)
@@ -97,10 +96,14 @@ namespace PellaVik.Views
                     cvPtRemaining.ItemsSource = result.PersonalTrainingPageModel.RemainingSessions;
                     personalTrainingListRemaining = result.PersonalTrainingPageModel.RemainingSessions;
                     // Fewer than five remaining sessions shrink the list to 50 units per row (3
-                    // rows give 150); five or more keep the height from the layout.
+                    // rows give 150); five or more get back the height from the layout.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = personalTrainingListRemaining.Count() * 50;
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
                     // An empty list gets one 50-unit row of height so the "no record" label still
                     // has room.
@@ -230,8 +233,7 @@ namespace PellaVik.Views
             var lang = Preferences.Get("LanguageSelected", "en");
             if (lang != "en")
             {
-                // Both branches keep left-to-right flow, so only the title follows the language.
-                this.FlowDirection = FlowDirection.LeftToRight;
+                this.FlowDirection = FlowDirection.RightToLeft;
                 this.Title = LanguageUtility.CryoSession_ar;
             }
             else

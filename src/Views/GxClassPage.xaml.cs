@@ -32,8 +32,7 @@ namespace PellaVik.Views
             // Runs on every appearance, so returning from booking or buying refreshes both lists.
             InitailLoad();
             // Each appearance starts on the upcoming tab, whichever tab was last selected.
-            viewUpcoming.IsVisible = true;
-            viewBooked.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
         }
         private async void OnBookSessionClicked(object sender, System.EventArgs e)
         {
@@ -195,7 +194,7 @@ namespace PellaVik.Views
             }
             else
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.Classes_ar;
                 lblBookGxClassContainer.Text = LanguageUtility.Classes_ar;
                 btnBookSession.Text = LanguageUtility.BookClass_ar;

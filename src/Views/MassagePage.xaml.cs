@@ -34,11 +34,10 @@ namespace PellaVik.Views
 
             DisplayInfo mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
 
-            // Each time the page appears the data is reloaded and the upcoming tab is shown, but
-            // the tab underline styles keep whatever was tapped last.
+            // Each time the page appears the data is reloaded and the upcoming tab is shown and
+            // marked as selected, whichever tab was tapped last.
             InitailLoad();
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
 
         }
 
@@ -99,10 +98,14 @@ namespace PellaVik.Views
                     personalTrainingListRemaining = model.PersonalTrainingPageModel.RemainingSessions;
 
                     // Below five rows the list is sized to its content at 50 units per row, so 3
-                    // sessions give 150; five or more keep the height set in the markup.
+                    // sessions give 150; five or more get back the height set in the markup.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = personalTrainingListRemaining.Count() * 50;
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
 
                     if (model.PersonalTrainingPageModel.RemainingSessions.Count() == 0)
@@ -233,11 +236,10 @@ namespace PellaVik.Views
             var width = mainDisplayInfo.Width / mainDisplayInfo.Density;
             pnlContainer.WidthRequest = width;
 
-            // Any stored language other than "en" takes the _ar title; both branches keep
-            // left-to-right flow.
+            // Any stored language other than "en" takes the _ar title and right-to-left flow.
             if (Preferences.Get("LanguageSelected", "en") != "en")
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.MassageSession_ar;
             }
             else

@@ -39,8 +39,7 @@ namespace PellaVik.Views
             // The load is started without awaiting it. The tab switch below runs right away, so
             // the page always reopens on the Upcoming tab.
             InitailLoad();
-            viewUpcoming.IsVisible = true;
-            viewPrevious.IsVisible = false;
+            OnUpcomingTapped(this, EventArgs.Empty);
 
         }
 
@@ -98,10 +97,14 @@ namespace PellaVik.Views
                     // slots in it.
                     personalTrainingListRemaining = trainigPage.PersonalTrainingPageModel.RemainingSessions;
                     // Rows are 50 units tall, so fewer than five sessions shrink the list to fit;
-                    // for example, 3 sessions give 150. Five or more keep the height set in XAML.
+                    // for example, 3 sessions give 150. Five or more get back the XAML height.
                     if (personalTrainingListRemaining.Count() < 5 && personalTrainingListRemaining.Count() > 0)
                     {
                         cvPtRemaining.HeightRequest = personalTrainingListRemaining.Count() * 50;
+                    }
+                    else
+                    {
+                        cvPtRemaining.HeightRequest = 200;
                     }
                     if (trainigPage.PersonalTrainingPageModel.RemainingSessions.Count() == 0)
                     {
@@ -113,9 +116,10 @@ namespace PellaVik.Views
                     BindingContext = trainigPage;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 ShowLoading(false);
+                await Application.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
             }
         }
 
@@ -228,7 +232,7 @@ namespace PellaVik.Views
             var prf = Preferences.Get("LanguageSelected", "en");
             if (prf != "en")
             {
-                this.FlowDirection = FlowDirection.LeftToRight;
+                this.FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.PersonalTraining_ar;
                 lblBuyTrainingSession.Text = LanguageUtility.BuyTrainingSession_ar;
                 lblSelectTrainer.Text = LanguageUtility.SelectedTrainer_ar;
@@ -239,8 +243,8 @@ namespace PellaVik.Views
                 lblTrainingSession.Text = LanguageUtility.PersonalTrainingSession_ar;
                 lblUpcoming.Text = LanguageUtility.Upcoming_ar;
                 lblPrevious.Text = LanguageUtility.Previous_ar;
-                // The cancel button text is kept in a public field so item templates can bind to
-                // it.
+                // The cancel button text is kept in a public field that the upcoming list's item
+                // template reads.
                 CancelButtonText = LanguageUtility.Cancel_ar;
                 lblNoRecordFound1.Text = LanguageUtility.NoRecordsFound_ar;
                 lblNoRecordFound2.Text = LanguageUtility.NoRecordsFound_ar;

@@ -91,6 +91,14 @@ namespace PellaVik.Views
                         // falls back to homeClubId itself.
                         GetTrainers();
                     }
+                    else
+                    {
+                        await Application.Current.MainPage.DisplayAlert("", res.Message, "Ok");
+                    }
+                }
+                else
+                {
+                    await Application.Current.MainPage.DisplayAlert("", "Error Occured", "Ok");
                 }
             }
             catch (Exception e)
@@ -177,7 +185,7 @@ namespace PellaVik.Views
             }
             else
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.Trainers_ar;
             }            
         }
@@ -194,8 +202,8 @@ namespace PellaVik.Views
                     string searchValue = searchBar.Text.Trim().ToLower();
 
                     // Case-insensitive match anywhere in the name, always over the full loaded
-                    // list rather than the current filter.
-                    var dResult = trainerDetails.Where(x => x.DisplayEmployeeName.ToLower().Contains(searchValue));
+                    // list rather than the current filter; with no list loaded nothing shows.
+                    var dResult = trainerDetails?.Where(x => x.DisplayEmployeeName.ToLower().Contains(searchValue));
 
 
                     cvTrainerList.ItemsSource = dResult;
