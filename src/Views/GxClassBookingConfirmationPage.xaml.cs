@@ -124,7 +124,7 @@ namespace PellaVik.Views
         {
             if (Preferences.Get("LanguageSelected", "en") != "en")
             {
-                this.FlowDirection = FlowDirection.LeftToRight;
+                this.FlowDirection = FlowDirection.RightToLeft;
                 this.Title = LanguageUtility.BookClass_ar;
                 this.YES = LanguageUtility.Yes_ar;
                 this.NO = LanguageUtility.No_ar;

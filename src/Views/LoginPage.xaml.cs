@@ -187,12 +187,12 @@ namespace PellaVik.Views
         }
         public void SetLabels()
         {
-            // Any stored value other than "en" selects the Arabic labels. Both branches keep
-            // left-to-right layout.
+            // Any stored value other than "en" selects the Arabic labels and right-to-left
+            // layout.
             if (Preferences.Get("LanguageSelected", "en") != "en")
             {
 
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 lblLogin.Text = LanguageUtility.Login_ar;
                 txtUserName.Placeholder = LanguageUtility.Username_ar;
                 txtPassword.Placeholder = LanguageUtility.Password_ar;
