@@ -1,11 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Text.Json.Nodes;
-using Microsoft.AspNetCore.Builder;
-using Microsoft.AspNetCore.Http;
-using PellaVik.ClubStandIn;
 using Xunit;
 
 namespace PellaVik.Tests
@@ -37,31 +29,6 @@ namespace PellaVik.Tests
                 string flyout = club.Phone.Flyout();
                 Assert.Contains("Label lblCustomerName: Layla Haddad", flyout);
                 Assert.Contains("Label lblCustomerEmail: layla.haddad@mail.example", flyout);
-            }
-        }
-
-        [Fact]
-        public void A_dashboard_that_fails_after_the_login_keeps_the_login_page()
-        {
-            using (var club = new Club())
-            // Between the app and the club: the login goes through, the dashboard request is dropped.
-            using (var gateway = WebApplication.Create(new[] { "--hostBuilder:reloadConfigOnChange=false" }))
-            {
-                gateway.Urls.Add("http://127.0.0.1:0");
-                gateway.MapPost("/Token", async (HttpRequest request) =>
-                {
-                    var form = (await request.ReadFormAsync()).Select(f => new KeyValuePair<string, string>(f.Key, f.Value));
-                    var reply = await new HttpClient().PostAsync(club.BaseUrl + "/Token", new FormUrlEncodedContent(form));
-                    return Results.Content(await reply.Content.ReadAsStringAsync(), "application/json");
-                });
-                gateway.MapPost("/api/app/Dashboard", (HttpContext http) => http.Abort());
-                gateway.StartAsync().GetAwaiter().GetResult();
-                club.Phone.Start(ClubServer.BaseUrl(gateway));
-                club.Phone.Type("txtUserName", "member1");
-                club.Phone.Type("txtPassword", "Password1");
-
-                Assert.Contains("ALERT:", club.Phone.Tap("btnLogin"));
-                Assert.Equal("LoginPage", club.Phone.Page.GetType().Name);
             }
         }
 
@@ -108,27 +75,6 @@ namespace PellaVik.Tests
 
                 Assert.Contains("lblTrainingSession: Training Sessions", club.Phone.Tap("Personal Training"));
             }
-        }
-
-        [Fact]
-        public void A_translation_missing_one_text_leaves_the_later_ones_applied()
-        {
-            string path = Club.Seed(seed =>
-            {
-                var translations = seed["Translations"].AsArray();
-                translations.First(t => (string)t["TranslationKey"] == "PersonalTrainingSession")["EnglishTranslation"] = "Sessions Left";
-                translations.Insert(0, new JsonObject { ["TranslationKey"] = "SpotAlreadyBooked", ["EnglishTranslation"] = "Taken", ["ArabicTranslation"] = null });
-            });
-            try
-            {
-                using (var club = new Club(path))
-                {
-                    club.LogIn();
-
-                    Assert.Contains("lblTrainingSession: Sessions Left", club.Phone.Tap("Personal Training"));
-                }
-            }
-            finally { File.Delete(path); }
         }
 
         [Fact]

@@ -1,7 +1,4 @@
 using System;
-using System.IO;
-using System.Text.Json;
-using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using PellaVik.ClubStandIn;
 using PellaVik.Device;
@@ -21,17 +18,6 @@ namespace PellaVik.Tests
             Server = ClubServer.Create("http://127.0.0.1:0", seedPath);
             Server.StartAsync().GetAwaiter().GetResult();
             BaseUrl = ClubServer.BaseUrl(Server);
-        }
-
-        // seed.json with a change made to it, in a temp file for Club(seedPath); the caller deletes it.
-        public static string Seed(Action<JsonNode> change)
-        {
-            var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), null,
-                new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
-            change(seed);
-            string path = Path.GetTempFileName();
-            File.WriteAllText(path, seed.ToJsonString());
-            return path;
         }
 
         public string Start(bool keepStorage = false) => Phone.Start(BaseUrl, keepStorage);

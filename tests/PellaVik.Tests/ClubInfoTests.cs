@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -88,7 +89,11 @@ namespace PellaVik.Tests
         [Fact]
         public void Partners_tab_without_partners_shows_the_no_records_label()
         {
-            string path = Club.Seed(seed => seed["Partners"] = new JsonArray());
+            var seed = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json")), null,
+                new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
+            seed["Partners"] = new JsonArray();
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, seed.ToJsonString());
             try
             {
                 using (var club = new Club(path))
