@@ -36,8 +36,8 @@ namespace PellaVik.Views
         private async void OnRecover_Clicked(object sender, EventArgs e)
         {
             ShowLoading(true);
-            ApiService _apiService = new ApiService();
-            var response = await _apiService.ForgotPasswrodValidateUsernameAndMobile(txtRegisteredEmail.Text, txtRegisteredMobileNo.Text);
+            ApiService apiService = new ApiService();
+            var response = await apiService.ForgotPasswrodValidateUsernameAndMobile(txtRegisteredEmail.Text, txtRegisteredMobileNo.Text);
             ShowLoading(false);
             // ShowLoading(false) just made the tab bar visible; hide it again before any alert or
             // navigation.

@@ -20,11 +20,11 @@ namespace PellaVik.Views
             Shell.SetNavBarIsVisible(this, false);
         }
 
-        public RegisterPage(ValidateCustomerForRegistrationModel obj)
+        public RegisterPage(ValidateCustomerForRegistrationModel customer)
         {
             InitializeComponent();
             SetLabels();
-            customerDetail = obj;
+            customerDetail = customer;
             lblCustomerName.Text = customerDetail.CustomerName;
             Shell.SetTabBarIsVisible(this, false);
             Shell.SetNavBarIsVisible(this, false);
@@ -104,9 +104,9 @@ namespace PellaVik.Views
         {
             ShowLoading(true);
             ApiService apiService = new ApiService();
-            var x = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
+            var loginResponse = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
             ShowLoading(false);
-            if (x == true)
+            if (loginResponse == true)
             {
                 // The new shell reads the flyout header from Preferences, so the new member's
                 // name and e-mail are stored before it is made.

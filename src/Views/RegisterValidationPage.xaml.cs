@@ -32,21 +32,21 @@ namespace PellaVik.Views
             try
             {
                 ShowLoading(true);
-                ApiService ws_manager = new ApiService();
-                ValidateCustomerForRegistrationResponse valid_customer = await ws_manager.ValidateCustomerForRegistration(txtMembershipNo.Text, txtMobileNo.Text);
+                ApiService apiService = new ApiService();
+                ValidateCustomerForRegistrationResponse validationResponse = await apiService.ValidateCustomerForRegistration(txtMembershipNo.Text, txtMobileNo.Text);
                 // The overlay is hidden before the push or alert, so it is not still showing when
                 // this page is seen again.
                 ShowLoading(false);
-                if (valid_customer != null)
+                if (validationResponse != null)
                 {
-                    if(valid_customer.Success == true)
+                    if(validationResponse.Success == true)
                     {
                         // Only an explicit Success of true opens the form; otherwise the service's
                         // own message is shown.
-                        await Shell.Current.Navigation.PushAsync(new RegisterPage(valid_customer.CustomerDetail));
+                        await Shell.Current.Navigation.PushAsync(new RegisterPage(validationResponse.CustomerDetail));
                     }
                     else {
-                        await App.Current.MainPage.DisplayAlert("", valid_customer.Message, "Ok");
+                        await App.Current.MainPage.DisplayAlert("", validationResponse.Message, "Ok");
                     }
                     
                 }
