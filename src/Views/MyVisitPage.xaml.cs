@@ -78,32 +78,31 @@ namespace PellaVik.Views
 
                 // The button carries the booking's start time as its CommandParameter, so two
                 // bookings with the same start time resolve to the first match.
-                DateTime? BookingStartdateTime = Convert.ToDateTime(button.CommandParameter);
+                DateTime? bookingStartDateTime = Convert.ToDateTime(button.CommandParameter);
                 // -1 is sent as the location when no stored booking matches; the message is then
                 // empty but the confirm prompt still appears.
                 long? locationId = -1;
                 string msg = "";
                 if (bookedCheckinSlotList != null)
                 {
-                    CheckinSlotBookedModel obj = bookedCheckinSlotList.FirstOrDefault(x => x.BookingStartDateTime == BookingStartdateTime);
-                    if (obj != null)
+                    CheckinSlotBookedModel booking = bookedCheckinSlotList.FirstOrDefault(x => x.BookingStartDateTime == bookingStartDateTime);
+                    if (booking != null)
                     {
                         msg = "Are you sure you want to cancel";
-                        locationId = obj.LocationId;
-                        BookingStartdateTime = obj.BookingStartDateTime;
+                        locationId = booking.LocationId;
+                        bookingStartDateTime = booking.BookingStartDateTime;
                     }
                 }
 
                 bool confirm = await DisplayAlert("", msg, "Yes", "No");
                 if (confirm)
                 {
-                    var response = await serv.CancelCheckinBooking(locationId.HasValue ? locationId.Value : -1, BookingStartdateTime);
+                    var response = await serv.CancelCheckinBooking(locationId.HasValue ? locationId.Value : -1, bookingStartDateTime);
                     if (response != null)
                     {
                         // Not awaited: the reload runs alongside the result alert.
                         GetAllBookedCheckinSlot();
-                        var message = response.Result.ErrorMessage;
-                        await Application.Current.MainPage.DisplayAlert("", message, "Ok");
+                        await Application.Current.MainPage.DisplayAlert("", response.Result.ErrorMessage, "Ok");
                     }
                     else
                     {
