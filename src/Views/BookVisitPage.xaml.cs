@@ -220,8 +220,7 @@ namespace PellaVik.Views
                         GetCheckinSlots();
                         // The server's message is shown as returned, whether the booking succeeded
                         // or failed.
-                        var displayMessage = itemResult.Result.ErrorMessage;
-                        await Application.Current.MainPage.DisplayAlert("", displayMessage, "Ok");
+                        await Application.Current.MainPage.DisplayAlert("", itemResult.Result.ErrorMessage, "Ok");
                     }
                     else
                     {

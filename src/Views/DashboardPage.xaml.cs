@@ -61,36 +61,28 @@ namespace PellaVik.Views
             // again when this page next finishes loading.
             Shell.SetTabBarIsVisible(this, false);
 
-            var page = new PartnerListPage();
-
-            await Navigation.PushAsync(page);
+            await Navigation.PushAsync(new PartnerListPage());
         }
 
         private async void OnPersonalTrainingButtonTapped(object sender, EventArgs e)
         {
             Shell.SetTabBarIsVisible(this, false);
 
-            var page = new PersonalTrainingPage();
-
-            await Navigation.PushAsync(page);
+            await Navigation.PushAsync(new PersonalTrainingPage());
         }
 
         private async void OnGxClassButtonTapped(object sender, EventArgs e)
         {
             Shell.SetTabBarIsVisible(this, false);
 
-            var page = new GxClassPage();
-
-            await Navigation.PushAsync(page);
+            await Navigation.PushAsync(new GxClassPage());
         }
 
         private async void OnBookVisitButtonTapped(object sender, EventArgs e)
         {
             Shell.SetTabBarIsVisible(this, false);
 
-            var page = new BookVisitPage();
-
-            await Navigation.PushAsync(page);
+            await Navigation.PushAsync(new BookVisitPage());
         }
 
         #endregion
