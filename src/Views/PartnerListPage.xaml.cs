@@ -37,15 +37,15 @@ namespace PellaVik.Views
                 ShowLoading(true);
 
                 ApiService apiService = new ApiService();
-                PartnerPageResponseModel gxListTrainerResponse = await apiService.GetPartnerList();
+                PartnerPageResponseModel partnerResponse = await apiService.GetPartnerList();
 
                 // The indicator is hidden before the result is checked, so both branches leave it
                 // hidden.
                 ShowLoading(false);
-                if (gxListTrainerResponse != null)
+                if (partnerResponse != null)
                 {
 
-                    partnerList = gxListTrainerResponse.PartnerPageModel.PartnerList;
+                    partnerList = partnerResponse.PartnerPageModel.PartnerList;
                     cvPartnerList.ItemsSource = partnerList;
                     // Each row is given 140 units so the list's height fits its items inside the
                     // outer ScrollView; 5 partners give a height of 700.
@@ -83,8 +83,8 @@ namespace PellaVik.Views
             if (args != null)
             {
                 // The tap parameter is the PartnerId bound in the item template.
-                var SelectedItem = partnerList.FirstOrDefault(x => x.PartnerId == Convert.ToInt64(args.Parameter));
-                Shell.Current.Navigation.PushAsync(new PartnerDetailPage(SelectedItem));
+                var selectedPartner = partnerList.FirstOrDefault(x => x.PartnerId == Convert.ToInt64(args.Parameter));
+                Shell.Current.Navigation.PushAsync(new PartnerDetailPage(selectedPartner));
             }
 
         }
