@@ -11,15 +11,15 @@ namespace PellaVik.Views
         {
             InitializeComponent();
         }
-        public PartnerDetailPage(PartnerList obj)
+        public PartnerDetailPage(PartnerList partner)
         {
             InitializeComponent();
             // Hides the Shell tab bar for this page only.
             Shell.SetTabBarIsVisible(this, false);
-            Title = obj.PartnerName;
+            Title = partner.PartnerName;
             // XAML binds the image to OfferImagePath and the web view to PartnerDescription from
             // this object.
-            BindingContext = obj;
+            BindingContext = partner;
         }
     }
 }

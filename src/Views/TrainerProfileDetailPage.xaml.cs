@@ -7,13 +7,13 @@ namespace PellaVik.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TrainerProfileDetailPage : ContentPage
     {
-        public TrainerProfileDetailPage(EmployeeDetail obj)
+        public TrainerProfileDetailPage(EmployeeDetail trainer)
         {
             InitializeComponent();
             Shell.SetTabBarIsVisible(this, false);
-            Title = obj.DisplayEmployeeName;
+            Title = trainer.DisplayEmployeeName;
             // XAML binds the image, name and description to this trainer's fields.
-            BindingContext = obj;
+            BindingContext = trainer;
         }
     }
 }
