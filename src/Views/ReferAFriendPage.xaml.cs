@@ -61,11 +61,11 @@ namespace PellaVik.Views
                 await Application.Current.MainPage.DisplayAlert("", "Friend's last name required", "Ok");
                 return false;
             }
-            bool tempemail = true;
-            bool tempmobile = true;
+            bool hasEmail = true;
+            bool hasMobile = true;
             if (txtEmail.Text == "" || txtEmail.Text == null)
             {
-                tempemail = false;
+                hasEmail = false;
             }
             else
             {
@@ -77,20 +77,20 @@ namespace PellaVik.Views
                 }
                 else
                 {
-                    tempemail = true;
+                    hasEmail = true;
                 }
             }
             // Only presence is checked here; the country code is sent as typed and never required.
             if (this.txtFriendMobile.Text == "" || this.txtFriendMobile.Text == null)
             {
-                tempmobile = false;
+                hasMobile = false;
             }
             else
             {
-                tempmobile = true;
+                hasMobile = true;
             }
 
-            if (tempemail == false && tempmobile == false)
+            if (hasEmail == false && hasMobile == false)
             {
                 await Application.Current.MainPage.DisplayAlert("", "Friend's email or mobile required", "Ok");
                 return false;
