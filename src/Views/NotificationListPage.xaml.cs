@@ -31,11 +31,11 @@ namespace PellaVik.Views
         {
             try
             {
-                ApiService _ApiService = new ApiService();
-                NotificationResponseModel _ApiResponse = await _ApiService.GetAllNotification();
-                if (_ApiResponse != null)
+                ApiService apiService = new ApiService();
+                NotificationResponseModel response = await apiService.GetAllNotification();
+                if (response != null)
                 {
-                    notifications = _ApiResponse.Result;
+                    notifications = response.Result;
                     // Rebinding replaces the list shown; when Result is null the CollectionView
                     // shows its EmptyView placeholder.
                     cvNotificationList.ItemsSource = notifications;

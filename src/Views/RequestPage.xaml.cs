@@ -42,17 +42,17 @@ namespace PellaVik.Views
             }
 
             ShowLoading(true);
-            ApiService m_apiService = new ApiService();
+            ApiService apiService = new ApiService();
             // The type is sent as the picker's own text: "Feedback", "Suggestion" or "Complaint".
-            SimpleResponseModel _result=  await m_apiService.AddFeedBack(pickerFeedbackType.SelectedItem.ToString(), txtSubject.Text, txtMessage.Text);
+            SimpleResponseModel result=  await apiService.AddFeedBack(pickerFeedbackType.SelectedItem.ToString(), txtSubject.Text, txtMessage.Text);
             ShowLoading(false);
 
             // A null result shows no alert, and the loading overlay is already hidden.
-            if (_result!=null)
+            if (result!=null)
             {
-                await Application.Current.MainPage.DisplayAlert("", _result.Message, "Ok");
+                await Application.Current.MainPage.DisplayAlert("", result.Message, "Ok");
                 // A null Success counts as failure, so the form keeps its text.
-                if (_result.Success.GetValueOrDefault())
+                if (result.Success.GetValueOrDefault())
                 {
                     // Only subject and message are cleared; the picked type stays selected for the
                     // next entry.
