@@ -62,8 +62,8 @@ namespace PellaVik.Views
             try
             {
                 ShowLoading(true);
-                var _apiService = new ApiService();
-                LocationResponseModel res = await _apiService.GetAllLocationForTrainerProfileDisplay();
+                var apiService = new ApiService();
+                LocationResponseModel res = await apiService.GetAllLocationForTrainerProfileDisplay();
 
                 ShowLoading(false);
                 if (res != null)
@@ -120,8 +120,8 @@ namespace PellaVik.Views
 
 
                 ShowLoading(true);
-                var _apiService = new ApiService();
-                TrainerProfileListResponseModel res = await _apiService.GetAllTrainerProfile(locationId, trainerType);
+                var apiService = new ApiService();
+                TrainerProfileListResponseModel res = await apiService.GetAllTrainerProfile(locationId, trainerType);
 
                 ShowLoading(false);
                 if (res != null)
@@ -203,10 +203,7 @@ namespace PellaVik.Views
 
                     // Case-insensitive match anywhere in the name, always over the full loaded
                     // list rather than the current filter; with no list loaded nothing shows.
-                    var dResult = trainerDetails?.Where(x => x.DisplayEmployeeName.ToLower().Contains(searchValue));
-
-
-                    cvTrainerList.ItemsSource = dResult;
+                    cvTrainerList.ItemsSource = trainerDetails?.Where(x => x.DisplayEmployeeName.ToLower().Contains(searchValue));
                 }
                 else
                 {
