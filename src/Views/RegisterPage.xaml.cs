@@ -104,9 +104,9 @@ namespace PellaVik.Views
         {
             ShowLoading(true);
             ApiService apiService = new ApiService();
-            var loginResponse = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
+            var loggedIn = await apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
             ShowLoading(false);
-            if (loginResponse == true)
+            if (loggedIn == true)
             {
                 // The new shell reads the flyout header from Preferences, so the new member's
                 // name and e-mail are stored before it is made.
