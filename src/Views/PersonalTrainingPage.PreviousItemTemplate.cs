@@ -5,20 +5,20 @@ namespace PellaVik.Views
 {
   public partial class PersonalTrainingPage : ContentPage
   {
-    private sealed partial class du
+    private sealed partial class PreviousItemTemplate
     {
       internal object[] parentValues;
       internal object LoadDataTemplate()
       {
         StackLayout container = new StackLayout();
-        container.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
-        container.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
-        container.SetValue(Xamarin.Forms.Layout.PaddingProperty, (object) new Thickness(10.0, 0.0, 10.0, 0.0));
+        container.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        container.SetValue(View.VerticalOptionsProperty, LayoutOptions.StartAndExpand);
+        container.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(10.0, 0.0, 10.0, 0.0));
 
         Grid grid = new Grid();
-        grid.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
-        grid.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
-        grid.SetValue(VisualElement.BackgroundColorProperty, (object) Color.White);
+        grid.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        grid.SetValue(View.VerticalOptionsProperty, LayoutOptions.StartAndExpand);
+        grid.SetValue(VisualElement.BackgroundColorProperty, Color.White);
         grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Star) });
         grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Star) });
         // Fixed row heights: 16 for the date row and 40 for the trainer row, so every entry has
@@ -29,7 +29,7 @@ namespace PellaVik.Views
         Label dateLabel = new Label();
         // No row or column is set, so the label sits in row 0, column 0, and spans both star
         // columns.
-        dateLabel.SetValue(Grid.ColumnSpanProperty, (object) 2);
+        dateLabel.SetValue(Grid.ColumnSpanProperty, 2);
         // hh is a 12-hour clock and tt adds the AM/PM marker. Day and month names follow the
         // current culture.
         dateLabel.SetBinding(Label.TextProperty, new Binding("BookingDateTime", stringFormat: "{0:ddd dd MMM yyyy hh:mm tt}"));
@@ -37,34 +37,34 @@ namespace PellaVik.Views
         // even if the style sets a font size.
         dateLabel.FontSize = 12.0;
         dateLabel.Style = this.FindStyle("LabelPtListDateTimeStyle");
-        dateLabel.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.StartAndExpand);
-        grid.Children.Add((View) dateLabel);
+        dateLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.StartAndExpand);
+        grid.Children.Add(dateLabel);
 
         StackLayout trainerRow = new StackLayout();
-        trainerRow.SetValue(Grid.ColumnProperty, (object) 0);
-        trainerRow.SetValue(Grid.RowProperty, (object) 1);
-        trainerRow.SetValue(Grid.ColumnSpanProperty, (object) 2);
-        trainerRow.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
-        trainerRow.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.CenterAndExpand);
+        trainerRow.SetValue(Grid.ColumnProperty, 0);
+        trainerRow.SetValue(Grid.RowProperty, 1);
+        trainerRow.SetValue(Grid.ColumnSpanProperty, 2);
+        trainerRow.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        trainerRow.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
         // Zero spacing keeps the trainer column flush within the row.
-        trainerRow.SetValue(StackLayout.SpacingProperty, (object) 0.0);
-        trainerRow.SetValue(StackLayout.OrientationProperty, (object) StackOrientation.Horizontal);
+        trainerRow.SetValue(StackLayout.SpacingProperty, 0.0);
+        trainerRow.SetValue(StackLayout.OrientationProperty, StackOrientation.Horizontal);
 
         StackLayout trainerColumn = new StackLayout();
-        trainerColumn.SetValue(StackLayout.OrientationProperty, (object) StackOrientation.Vertical);
-        trainerColumn.SetValue(View.HorizontalOptionsProperty, (object) LayoutOptions.FillAndExpand);
-        trainerColumn.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.CenterAndExpand);
+        trainerColumn.SetValue(StackLayout.OrientationProperty, StackOrientation.Vertical);
+        trainerColumn.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+        trainerColumn.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
 
         Label trainerLabel = new Label();
         trainerLabel.SetBinding(Label.TextProperty, new Binding("Trainer"));
         trainerLabel.Style = this.FindStyle("LabelPtListTrainerNameStyle");
-        trainerLabel.SetValue(View.VerticalOptionsProperty, (object) LayoutOptions.Start);
+        trainerLabel.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
 
-        trainerColumn.Children.Add((View) trainerLabel);
-        trainerRow.Children.Add((View) trainerColumn);
-        grid.Children.Add((View) trainerRow);
-        container.Children.Add((View) grid);
-        return (object) container;
+        trainerColumn.Children.Add(trainerLabel);
+        trainerRow.Children.Add(trainerColumn);
+        grid.Children.Add(trainerRow);
+        container.Children.Add(grid);
+        return container;
       }
 
       /// <summary>
@@ -88,7 +88,7 @@ namespace PellaVik.Views
       }
     }
 
-    private sealed partial class dv
+    private sealed partial class UpcomingItemTemplate
     {
       internal object[] parentValues;
       internal PersonalTrainingPage root;

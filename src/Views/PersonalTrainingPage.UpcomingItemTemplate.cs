@@ -6,7 +6,7 @@ namespace PellaVik.Views
 {
 	public partial class PersonalTrainingPage : global::Xamarin.Forms.ContentPage
 	{
-		private sealed partial class dv
+		private sealed partial class UpcomingItemTemplate
 		{
 			/// <summary>
 			/// Builds one booking entry for the list: a padded stack holding a two-column grid with

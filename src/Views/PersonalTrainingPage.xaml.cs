@@ -19,8 +19,8 @@ namespace PellaVik.Views
         {
             InitializeComponent();
             cvPtRemaining.ItemTemplate = CreateBookTrainingTemplate();
-            PtUpcomingList.ItemTemplate = new DataTemplate(new dv { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
-            PtPreviousList.ItemTemplate = new DataTemplate(new du { parentValues = new object[] { this } }.LoadDataTemplate);
+            PtUpcomingList.ItemTemplate = new DataTemplate(new UpcomingItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+            PtPreviousList.ItemTemplate = new DataTemplate(new PreviousItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             SetLabels();
             // The tab bar is hidden here and again in OnAppearing, so it stays hidden each time
             // the page is shown.
