@@ -200,7 +200,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = loadDataTemplate()
+                ItemTemplate = CreateBookSlotTemplate()
             };
             viewRemaining.Children.Add(cvPtRemaining);
 
@@ -325,7 +325,7 @@ namespace PellaVik.Views
                     HorizontalItemSpacing = 0,
                     VerticalItemSpacing = 10
                 },
-                ItemTemplate = new DataTemplate(LoadDataTemplate)
+                ItemTemplate = new DataTemplate(CreateBookingItemView)
             };
             viewUpcoming.Children.Add(PtUpcomingList);
 

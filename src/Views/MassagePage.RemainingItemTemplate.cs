@@ -4,12 +4,12 @@ namespace PellaVik.Views
 {
     public partial class MassagePage : ContentPage
     {
-        private DataTemplate loadDataTemplate()
+        private DataTemplate CreateBookSlotTemplate()
         {
             // Builds one row per remaining session: the trainer name on the left and a Book button
             // on the right. The factory runs once for each item shown, so every row gets its own
             // controls and bindings.
-            DataTemplate dtUpcomingPT = new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 StackLayout stackLayoutMenuItem = new StackLayout();
 
@@ -89,8 +89,6 @@ namespace PellaVik.Views
 
                 return stackLayoutMenuItem;
             });
-
-            return dtUpcomingPT;
         }
     }
 }

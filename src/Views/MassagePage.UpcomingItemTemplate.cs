@@ -7,7 +7,7 @@ namespace PellaVik.Views
 	public partial class MassagePage : ContentPage
 	{
 
-        View LoadDataTemplate()
+        View CreateBookingItemView()
         {
             var lblBookingDateTime = new Label
             {

@@ -48,10 +48,10 @@ namespace PellaVik.Views
             // The button's CommandParameter carries the session's ConductionId, so the lookup only
             // finds rows from the last successful load; before any load the list is null and the
             // lookup throws.
-            var s = personalTrainingListRemaining.FirstOrDefault(x => x.ConductionId == Convert.ToInt32(button.CommandParameter));
-            if (s != null)
+            var slot = personalTrainingListRemaining.FirstOrDefault(x => x.ConductionId == Convert.ToInt32(button.CommandParameter));
+            if (slot != null)
             {
-                await Navigation.PushAsync(new PersonalTrainingBookSessionPage(s));
+                await Navigation.PushAsync(new PersonalTrainingBookSessionPage(slot));
             }
             else
                 await Application.Current.MainPage.DisplayAlert("", "No session to book", "Ok");
