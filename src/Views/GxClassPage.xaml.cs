@@ -88,10 +88,10 @@ namespace PellaVik.Views
             {
                 ApiService service = new ApiService();
 
-                var slot = (sender as Button);
+                var button = sender as Button;
                 // CommandParameter is converted to int to match ConductionId; if no upcoming
                 // session has that id, nothing happens and no prompt is shown.
-                var selectedItem = gxClassListUpcoming.FirstOrDefault(x => x.ConductionId == Convert.ToInt32(slot.CommandParameter));
+                var selectedItem = gxClassListUpcoming.FirstOrDefault(x => x.ConductionId == Convert.ToInt32(button.CommandParameter));
 
                 if (selectedItem != null)
                 {
