@@ -226,7 +226,7 @@ namespace PellaVik.Views
             double width = displayInfo.Width / displayInfo.Density;
 
             ////// for Android status bar issue
-            pnlContainer.WidthRequest = (double)width;
+            pnlContainer.WidthRequest = width;
 
             // Any stored value other than "en" gets the Arabic title; with nothing stored the
             // default is "en".
