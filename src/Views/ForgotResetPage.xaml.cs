@@ -67,11 +67,11 @@ namespace PellaVik.Views
                     await Application.Current.MainPage.DisplayAlert("", response.Message, "Ok");
                    
                        
-                        // Closes two modal pages through the app's main page (BackCount is 3,
+                        // Closes two modal pages through the app's main page (backCount is 3,
                         // counter runs 1 and 2), then the page's own Navigation closes one more,
                         // so three modals are removed in all. Changing the recovery flow's depth
                         // means changing this count.
-                        for (int BackCount = 1 + 2, counter = 1; counter < BackCount; counter++)
+                        for (int backCount = 3, counter = 1; counter < backCount; counter++)
                         {
                             await Application.Current.MainPage.Navigation.PopModalAsync();
                         }
@@ -91,7 +91,7 @@ namespace PellaVik.Views
 
         public void ShowLoading(bool value)
         {
-            // The tab bar is shown again when loading ends, so lines 63 and 83 hide it once more.
+            // The tab bar is shown again when loading ends, so OnReset_Clicked hides it once more.
             Shell.SetTabBarIsVisible(this, !value );
             LoadingForm.IsVisible = value;
             LoadingActivityIndicator.IsEnabled = value;

@@ -4,7 +4,7 @@ using Xamarin.Forms.Internals;
 
 namespace PellaVik.Views
 {
-	public partial class PersonalTrainingPage : global::Xamarin.Forms.ContentPage
+	public partial class PersonalTrainingPage : ContentPage
 	{
 		private sealed partial class UpcomingItemTemplate
 		{
